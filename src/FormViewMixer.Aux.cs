@@ -104,24 +104,22 @@ namespace MControls
         {
             _myBusiness = delayControlInterface;
             bool bOpen = false;
-            // Only these four types are handled. _addInputForm is created only here and is used
+            // Only these two types are handled. _addInputForm is created only here and is used
             // without a check afterwards.
             switch (_myBusiness.ControlType)
             {
-                case Data.InputControlType.UrlStreaming:
-                case Data.InputControlType.Mosaic:
-                    // For URL and mosaic inputs the source is a string, and a null or empty one
+                case Data.InputControlType.DelayUrl:
+                    // For URL inputs the source is a string, and a null or empty one
                     // means the input still has to be chosen.
                     if (string.IsNullOrEmpty((string)_myBusiness.Source))
                         bOpen = true;
                     _addInputForm = new FormAddURL();
                     break;
 
-                case Data.InputControlType.MovingTextItem:
-                case Data.InputControlType.Device:
+                case Data.InputControlType.DelayDevice:
                     if (_myBusiness.Source == null)
                         bOpen = true;
-                    // Device and moving-text inputs cannot be duplicated from the tile.
+                    // Device inputs cannot be duplicated from the tile.
                     duplicateButton.Visible = false;
                     _addInputForm = new FormAddDevice();
                     break;

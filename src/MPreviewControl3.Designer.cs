@@ -38,6 +38,7 @@ namespace MControls
 			this.deinterlaceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.rightPanel = new System.Windows.Forms.Panel();
 			this.pflButton = new System.Windows.Forms.Button();
+			this.buttonScrsht = new System.Windows.Forms.Button();
 			this.aRToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			((System.ComponentModel.ISupportInitialize)(this.trackBarVolume)).BeginInit();
 			this.toolsMenuStrip.SuspendLayout();
@@ -127,6 +128,7 @@ namespace MControls
 			this.rightPanel.BackColor = System.Drawing.Color.Black;
 			this.rightPanel.Controls.Add(this.trackBarVolume);
 			this.rightPanel.Controls.Add(this.pflButton);
+			this.rightPanel.Controls.Add(this.buttonScrsht);
 			this.rightPanel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.rightPanel.Location = new System.Drawing.Point(512, 0);
 			this.rightPanel.Name = "rightPanel";
@@ -147,6 +149,15 @@ namespace MControls
 			this.pflButton.UseVisualStyleBackColor = true;
 			this.pflButton.Click += new System.EventHandler(this.pflButton_Click);
 			// 
+			// buttonScrsht
+			// 
+			this.buttonScrsht.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.buttonScrsht.Font = new System.Drawing.Font("Microsoft Sans Serif", 6F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.buttonScrsht.Name = "buttonScrsht";
+			this.buttonScrsht.Size = new System.Drawing.Size(30, 23);
+			this.buttonScrsht.Text = "SNAP";
+			this.buttonScrsht.Click += new System.EventHandler(this.buttonScrsht_Click);
+			// 
 			// aRToolStripMenuItem
 			// 
 			this.aRToolStripMenuItem.CheckOnClick = true;
@@ -163,6 +174,7 @@ namespace MControls
 			this.Controls.Add(this.rightPanel);
 			this.Name = "MPreviewControl3";
 			this.Size = new System.Drawing.Size(542, 386);
+			this.Resize += new System.EventHandler(this.MPreviewControl_Resize);
 			((System.ComponentModel.ISupportInitialize)(this.trackBarVolume)).EndInit();
 			this.toolsMenuStrip.ResumeLayout(false);
 			this.rightPanel.ResumeLayout(false);

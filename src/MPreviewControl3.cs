@@ -52,6 +52,7 @@ namespace MControls
 		private ToolStripMenuItem deinterlaceToolStripMenuItem;
 		private Panel rightPanel;
 		private Button pflButton;
+		private Button buttonScrsht;
 		private ToolStripMenuItem aRToolStripMenuItem;
 
 		public event EventHandler OnMouseWheel;
@@ -102,7 +103,7 @@ namespace MControls
 					}
 					else
 					{
-						m_pPreview.PreviewEnable("", pflButton.ForeColor == Color.Red ? 1 : 0, videoToolStripMenuItem.Checked ? 1 : 0);
+						m_pPreview.PreviewEnable("", pflButton.BackColor == Color.Red ? 1 : 0, videoToolStripMenuItem.Checked ? 1 : 0);
 					}
 
 					string pOut;
@@ -381,7 +382,7 @@ namespace MControls
 
 		private void videoToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
 		{
-			m_pPreview?.PreviewEnable("", pflButton.ForeColor == Color.Red ? 1 : 0, videoToolStripMenuItem.Checked ? 1 : 0);
+			m_pPreview?.PreviewEnable("", pflButton.BackColor == Color.Red ? 1 : 0, videoToolStripMenuItem.Checked ? 1 : 0);
 		}
 
 		private void audioToolStripMenuItem_CheckedChanged(object sender, EventArgs e)

@@ -541,6 +541,7 @@ namespace MControls
         private ToolStripMenuItem deinterlaceToolStripMenuItem;
         private Panel rightPanel;
         private Button pflButton;
+        private Button buttonScrsht;
         private ToolStripMenuItem aRToolStripMenuItem;
         private ToolStripMenuItem configToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator1;
@@ -570,6 +571,7 @@ namespace MControls
             aRToolStripMenuItem = new ToolStripMenuItem();
             rightPanel = new Panel();
             pflButton = new Button();
+            buttonScrsht = new Button();
             configToolStripMenuItem = new ToolStripMenuItem();
             startToolStripMenuItem = new ToolStripMenuItem();
             toolStripSeparator1 = new ToolStripSeparator();
@@ -672,6 +674,7 @@ namespace MControls
             rightPanel.BackColor = Color.Black;
             rightPanel.Controls.Add(trackBarVolume);
             rightPanel.Controls.Add(pflButton);
+            rightPanel.Controls.Add(buttonScrsht);
             rightPanel.Dock = DockStyle.Right;
             rightPanel.Location = new Point(512, 0);
             rightPanel.Name = "rightPanel";
@@ -691,6 +694,15 @@ namespace MControls
             pflButton.Text = "PFL";
             pflButton.UseVisualStyleBackColor = true;
             pflButton.Click += pflButton_Click;
+            // 
+            // buttonScrsht
+            // 
+            buttonScrsht.Dock = DockStyle.Bottom;
+            buttonScrsht.Font = new Font("Microsoft Sans Serif", 6F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+            buttonScrsht.Name = "buttonScrsht";
+            buttonScrsht.Size = new Size(30, 23);
+            buttonScrsht.Text = "SNAP";
+            buttonScrsht.Click += buttonScrsht_Click;
             // 
             // configToolStripMenuItem
             // 
@@ -719,6 +731,7 @@ namespace MControls
             Controls.Add(rightPanel);
             Name = "MPreviewControl4";
             Size = new Size(542, 386);
+            Resize += MPreviewControl_Resize;
             ((ISupportInitialize)trackBarVolume).EndInit();
             toolsMenuStrip.ResumeLayout(false);
             rightPanel.ResumeLayout(false);

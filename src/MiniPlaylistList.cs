@@ -50,8 +50,23 @@ namespace MControls
 		}
 		private void MPlaylistControl_OnEvent(string bsChannelID, string bsEventName, string bsEventParam, object pEventObject)
 		{
-			Marshal.ReleaseComObject(pEventObject);
+			if (Marshal.IsComObject(pEventObject)) Marshal.ReleaseComObject(pEventObject);
 			UpdateListState();
+		}
+		/// <summary>
+		/// Lists the given playlist and follows its events instead of the previous one's; returns
+		/// the playlist listed before.
+		/// </summary>
+		public object SetControlledObject(object pObject)
+		{
+			var pPrevious = m_pPlaylist;
+			if (pPrevious is MPLATFORMLib.IMEvents_Event pPreviousEvents)
+				pPreviousEvents.OnEvent -= MPlaylistControl_OnEvent;
+			m_pPlaylist = pObject as MPLATFORMLib.IMPlaylist;
+			if (m_pPlaylist is MPLATFORMLib.IMEvents_Event pEvents)
+				pEvents.OnEvent += MPlaylistControl_OnEvent;
+			UpdateList(false);
+			return pPrevious;
 		}
 		public void SelectFile(MPLATFORMLib.MItem pFile)
 		{

@@ -23,6 +23,10 @@ namespace MControls
 
         private IMAudio m_pMAudio; 
         private IMAudioTrack m_pMAudioTrack;
+        /// <summary>
+        /// The object whose frames MAudioControl_OnFrame receives; null in timer mode.
+        /// </summary>
+        private IMEvents_Event m_pEvents;
 
         /// <summary>
         /// One meter per channel of the selected track, laid out left to right. The array is empty
@@ -216,6 +220,22 @@ namespace MControls
             }
         }
 
+        /// <summary>
+        /// Unhooks the frames of the object hooked before, then, unless timer mode is asked for,
+        /// hooks MAudioControl_OnFrame to the controlled object's frames. Returns true when the
+        /// levels come from frames.
+        /// </summary>
+        private bool SetCallback(bool bTimerMode)
+        {
+            if (m_pEvents != null)
+                m_pEvents.OnFrame -= MAudioControl_OnFrame;
+            m_pEvents = bTimerMode ? null : m_pMAudio as IMEvents_Event;
+            if (m_pEvents == null)
+                return false;
+            m_pEvents.OnFrame += MAudioControl_OnFrame;
+            return true;
+        }
+
         private void UpdateControl(int _nSelTrack)
         {
             // Frame callbacks can arrive off the UI thread, and child controls must be created and
@@ -374,7 +394,7 @@ namespace MControls
 
                     // Drops this handler's reference to the frame's COM object now instead of
                     // waiting for the garbage collector.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pMFrame);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pMFrame)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pMFrame);
 
                 }
                 catch (System.Exception) { }

@@ -542,7 +542,7 @@ namespace MControls
         }
         private void ReleaseComObj(object obj)
         {
-            if (obj != null)
+            if (obj != null && Marshal.IsComObject(obj))
                 Marshal.ReleaseComObject(obj);
         }
         #endregion
@@ -585,7 +585,7 @@ namespace MControls
 
             if (m_objCharGenTemp != null)
             {
-                Marshal.ReleaseComObject(m_objCharGenTemp);
+                ReleaseComObj(m_objCharGenTemp);
                 m_objCharGenTemp = null;
             }
 
@@ -628,7 +628,7 @@ namespace MControls
             _nowStream = true;
             if (ppObj == null)
                 return;
-            Marshal.ReleaseComObject(ppObj);
+            ReleaseComObj(ppObj);
             GC.Collect();
         }
 
@@ -646,7 +646,7 @@ namespace MControls
             string streamName;
             MItem streamObject;
             m_objMixer.StreamsGetByIndex(c - 1, out streamName, out streamObject);
-            Marshal.ReleaseComObject(retVal);
+            ReleaseComObj(retVal);
             return new MixerStream { StreamName = streamName, StreamObject = streamObject };
         }
         #endregion
@@ -739,14 +739,14 @@ namespace MControls
 
             if (m_objCharGenTemp != null)
             {
-                Marshal.ReleaseComObject(m_objCharGenTemp);
+                ReleaseComObj(m_objCharGenTemp);
                 m_objCharGenTemp = null;
             }
 
             if (m_objCharGen != null)
             {
                 m_objMixer.PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
             }
             _mudpStreamerControlBusiness?.Close();
@@ -873,7 +873,7 @@ namespace MControls
             if (m_objCharGen != null && !active)
             {
                 m_objMixer.PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
                 CgIsActive = false;
             }
@@ -899,7 +899,7 @@ namespace MControls
             if (m_objCharGen != null)
             {
                 m_objMixer.PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
             }
 

@@ -24,7 +24,7 @@ namespace MControls.Business
                 // dropped and the old value stays.
                 if (string.IsNullOrEmpty(_appName) == false)
                 {
-                    string eUsername = TorveRex.Engine.Crypto.CryptorEngine.Encrypt(value.Trim(), true);
+                    string eUsername = CryptorEngine.Encrypt(value.Trim(), true);
                     // Opened up front because it is the parent used to create the application key
                     // when that key does not exist yet.
                     RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey("SOFTWARE", true);
@@ -55,7 +55,7 @@ namespace MControls.Business
             {
                 if (string.IsNullOrEmpty(_appName) == false)
                 {
-                    string ePassword = TorveRex.Engine.Crypto.CryptorEngine.Encrypt(value.Trim(), true);
+                    string ePassword = CryptorEngine.Encrypt(value.Trim(), true);
                     RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey("SOFTWARE", true);
                     using (RegistryKey appKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\GALROVEL\\" + _appName, true))
                     {
@@ -79,11 +79,11 @@ namespace MControls.Business
             // Registry.GetValue returns null when the key is missing, and the default only when
             // the value is missing; both skip decryption.
             _eUsername = (string)Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\GALROVEL\\" + _appName, "LOGINUSERNAME", string.Empty);
-            if (string.IsNullOrEmpty(_eUsername) == false) _username = TorveRex.Engine.Crypto.CryptorEngine.Decrypt(_eUsername, true);
+            if (string.IsNullOrEmpty(_eUsername) == false) _username = CryptorEngine.Decrypt(_eUsername, true);
             else _username = string.Empty;
 
             _ePassword = (string)Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\GALROVEL\\" + _appName, "LOGINPASSWORD", string.Empty);
-            if (string.IsNullOrEmpty(_ePassword) == false) _password = TorveRex.Engine.Crypto.CryptorEngine.Decrypt(_ePassword, true);
+            if (string.IsNullOrEmpty(_ePassword) == false) _password = CryptorEngine.Decrypt(_ePassword, true);
             else _password = string.Empty;
         }
     }

@@ -324,7 +324,7 @@ namespace MControls.Business
                         }
                     }
                     if (_myModel == null || Source == null) CurrentReserveState = ReserveState.NoInput;
-                    else CurrentReserveState = _reserveItem == null ? ReserveState.NoVideo : ReserveState.Loaded;
+                    else CurrentReserveState = _reserveItem == null ? ReserveState.NotExist : ReserveState.Exist;
                 }
             }
         }
@@ -869,7 +869,7 @@ namespace MControls.Business
             // cases.
             if (_myModel == null || Source == null || !_preferences.ReconnectPlus || Reconnect)
                 CurrentReserveState = ReserveState.NoInput;
-            else CurrentReserveState = _reserveItem == null ? ReserveState.NoVideo : ReserveState.Loaded;
+            else CurrentReserveState = _reserveItem == null ? ReserveState.NotExist : ReserveState.Exist;
         }
         /// <summary>
         /// Clones the frame to ARGB32 for the analyzer, then releases both the clone and the
@@ -882,8 +882,8 @@ namespace MControls.Business
             ((IMFrame)frame1).FrameVideoGetBytes(out int _, out long ptr);
             _frameAnalyzer.ProcessNotify(new FrameInfo(formatprops, ptr));
 
-            Marshal.ReleaseComObject(frame1);
-            Marshal.ReleaseComObject(pMFrame);
+            if (Marshal.IsComObject(frame1)) Marshal.ReleaseComObject(frame1);
+            if (Marshal.IsComObject(pMFrame)) Marshal.ReleaseComObject(pMFrame);
         }
         private void _objLive_OnEvent(string bsChannelID, string bsEventName, string bsEventParam, [MarshalAs(UnmanagedType.IUnknown)] object pEventObject)
         {
@@ -912,6 +912,78 @@ namespace MControls.Business
             _inPgm = pgm;
             InRecord = record;
             _openSyncFlag = true;
+        }
+        /// <summary>
+        /// Opens the device on the UI thread, as the URL input's TryOpen does for a URL: the live
+        /// source on the chosen device and line, its frames and events, the delay buffer and its
+        /// delayed copy, the watcher, and then the PVW, PGM and record flags as they were before
+        /// the open. A device or line that is not there is an open failure.
+        /// </summary>
+        private void TryOpenSync()
+        {
+            bool pvw = InPVW;
+            bool pgm = InPGM;
+            bool record = InRecord;
+            try
+            {
+                OnTryOpen?.Invoke(this);
+                if (_objLive != null) CloseObjects();
+                _objLive = new MLiveClass();
+                _delayFile = new MFileClass();
+                _lastVideoTime = -1;
+                ExternalObjectNameList.Clear();
+                if (!InitDevice())
+                    throw new Exception("Device or line not found: " + _myModel.DeviceInfo);
+                if (_checkVideoFrames)
+                    _objLive.OnFrame += M_objLive_OnFrame;
+                _objLive.OnEvent += _objLive_OnEvent;
+                SetMainVF();
+                if (_checkAudioFrames)
+                {
+                    m_pMAudio = _objLive;
+                    FillTracks();
+                    UpdateList(m_nCurrentTrack);
+                    _audioTimer.Interval = _silenceInterval * _silenceRecheckCount;
+                    _audioTimer.Start();
+                }
+
+                DoPreviewPlay?.Invoke(_objLive);
+                _objLive.ObjectNameGet(out string vSrcName);
+                ExternalObjectNameList.Add(vSrcName);
+
+                IMProps liveProps = (IMProps)_objLive;
+                DelayBuffer.Enable(liveProps, _fenrivelName, vSrcName, _delayValue);
+                liveProps.PropsGet("object::mdelay.buffer_path", out string dPath);
+                _delayFile.FileNameSet(dPath, "");
+                _delayFile.FilePlayPause(0);
+                DoDelayPlay?.Invoke(_delayFile);
+                SetDelayVF();
+                _delayFile.ObjectNameGet(out string dSrcName);
+                ExternalObjectNameList.Add(dSrcName);
+
+                _canPgm = true;
+                _canPvw = true;
+                _watcherThread = new Thread(WatcheSignal);
+                _watcherThread.Start();
+                IsLoaded = true;
+                UpdateState();
+                if (pvw)
+                {
+                    ActiveSrcPVW = _pvwIsSrc;
+                    DoPVW();
+                }
+                if (pgm)
+                {
+                    ActiveSrcPVW = false;
+                    DoPGM();
+                }
+                if (record)
+                    Recorder.StartRecording(SourceObject);
+            }
+            catch (Exception ex)
+            {
+                FailureHandler(ex);
+            }
         }
         /// <summary>
         /// Uses the output format named in preferences. If there is none, the HD720 50p entry is

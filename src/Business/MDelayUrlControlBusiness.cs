@@ -234,7 +234,7 @@ namespace MControls.Business
             if (_myModel == null || Source == null || !_preferences.ReconnectPlus || Reconnect)
                 CurrentReserveState = ReserveState.NoInput;
             else
-                CurrentReserveState = _reserveItem == null ? ReserveState.NoReserve : ReserveState.Ready;
+                CurrentReserveState = _reserveItem == null ? ReserveState.NotExist : ReserveState.Exist;
         }
         /// <summary>
         /// Assignments are ignored while ReconnectPlus is off. A null assignment marks NotExist and
@@ -262,7 +262,7 @@ namespace MControls.Business
                 if (_currentReserveState == ReserveState.Failed) { }
                 else
                 {
-                    // A reserve that is not loaded is dropped, so UpdateState reports NoReserve.
+                    // A reserve that is not loaded is dropped, so UpdateState reports NotExist.
                     if (value != null && value.IsLoaded == false)
                     {
                         _reserveItem = null;
@@ -873,7 +873,34 @@ namespace MControls.Business
                 _openSyncFlag = true;
                 return;
             }
-            
+
+            CompleteOpen(t, t1, t2);
+        }
+
+        /// <summary>
+        /// Runs on the UI thread once TryOpen has handed the open over for frame analysis: the
+        /// file's frames go to the analyzer, then the open completes with the flags TryOpen saved.
+        /// A failure is handled like any other input failure.
+        /// </summary>
+        private void TryOpenSync()
+        {
+            try
+            {
+                m_objFile.OnFrame += M_objFile_OnFrame;
+                CompleteOpen(_inPvw, _inPgm, InRecord);
+            }
+            catch (Exception ex)
+            {
+                FailureHandler(ex);
+            }
+        }
+
+        /// <summary>
+        /// The second half of an open: preview, format and names, the delay buffer and its delayed
+        /// copy, the watcher, and the PVW, PGM and record flags saved before the open.
+        /// </summary>
+        private void CompleteOpen(bool t, bool t1, bool t2)
+        {
             DoPreviewPlay?.Invoke(m_objFile);
 
             SetMainVF();
@@ -881,18 +908,7 @@ namespace MControls.Business
             ExternalObjectNameList.Add(vSrcName);
 
             IMProps pDelayFileProps = (IMProps)m_objFile;
-            // The delay buffer lives under LocalAppData, in a folder per instance name and source
-            // object name.
-            String path = System.IO.Path.Combine(Environment.GetEnvironmentVariable("LocalAppData"), "ZENRONEX.Fenrivel", _fenrivelName, "buffer");
-            if (!System.IO.Directory.Exists(path))
-                System.IO.Directory.CreateDirectory(path);
-            String delayPath = System.IO.Path.Combine(path, vSrcName + ".sbe");
-            pDelayFileProps.PropsSet("object::mdelay.buffer_path", delayPath);
-            pDelayFileProps.PropsSet("object::mdelay.enabled", "true");
-            // The buffer holds three seconds more than the delay. For example, a 10 s delay keeps
-            // 13 s.
-            pDelayFileProps.PropsSet("object::mdelay.buffer_duration", (_delayValue + 3).ToString(CultureInfo.InvariantCulture));
-            pDelayFileProps.PropsSet("object::mdelay.delete_on_close", "true");
+            DelayBuffer.Enable(pDelayFileProps, _fenrivelName, vSrcName, _delayValue);
             // The buffer path is read back only after the delay object has had time to start.
             Thread.Sleep(3000);
             pDelayFileProps.PropsGet("object::mdelay.buffer_path", out String dPath);
@@ -927,8 +943,6 @@ namespace MControls.Business
             {
                 Recorder.StartRecording(SourceObject);
             }
-            
-            
         }
 
         /// <summary>
@@ -1289,13 +1303,14 @@ namespace MControls.Business
         }
 
         /// <summary>
-        /// The frame is cloned as UYVY, sharing its buffer, for the analyzer. Both COM references
-        /// are released once the analyzer has been given the frame.
+        /// The frame is cloned as ARGB32, sharing its buffer, for the analyzer, which reads four
+        /// bytes a pixel. Both COM references are released once the analyzer has been given the
+        /// frame.
         /// </summary>
         private void M_objFile_OnFrame(string bsChannelID, object pMFrame)
         {
             MFrame pMTempFrame;
-            ((IMFrame)pMFrame).FrameClone(out pMTempFrame, eMFrameClone.eMFC_ShareBuffer, eMFCC.eMFCC_UYVY);
+            ((IMFrame)pMFrame).FrameClone(out pMTempFrame, eMFrameClone.eMFC_ShareBuffer, eMFCC.eMFCC_ARGB32);
             M_AV_PROPS frameProps;
             ((IMFrame)pMTempFrame).FrameAVPropsGet(out frameProps);
             int iSize = 0; long pBuff = 0;
@@ -1303,8 +1318,8 @@ namespace MControls.Business
 
            _frameAnalyzer.ProcessNotify(new FrameInfo(frameProps, pBuff));
 
-            Marshal.ReleaseComObject(pMTempFrame);
-            Marshal.ReleaseComObject(pMFrame);
+            if (Marshal.IsComObject(pMTempFrame)) Marshal.ReleaseComObject(pMTempFrame);
+            if (Marshal.IsComObject(pMFrame)) Marshal.ReleaseComObject(pMFrame);
 
 
         }

@@ -134,7 +134,7 @@ namespace MControls.Business
             if(m_objCharGen != null)
             {
                 m_objMixer.PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
                 
             }
@@ -168,7 +168,7 @@ namespace MControls.Business
                 {
                     if (m_objCharGenTemp != null)
                     {
-                        Marshal.ReleaseComObject(m_objCharGenTemp);
+                        ReleaseComObj(m_objCharGenTemp);
                         m_objCharGenTemp = null;
                     }
                     m_objCharGenTemp = new CoMLCharGenClass();
@@ -192,7 +192,7 @@ namespace MControls.Business
             if (m_objCharGen != null && active == false)
             {
                 m_objMixer.PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
                 CgIsActive=false;
                 return;
@@ -305,7 +305,7 @@ namespace MControls.Business
         /// </summary>
         private void ReleaseComObj(object obj)
         {
-            if (obj != null)
+            if (obj != null && Marshal.IsComObject(obj))
                 Marshal.ReleaseComObject(obj);
         }
 
@@ -316,14 +316,14 @@ namespace MControls.Business
         {
             if (m_objCharGenTemp != null)
             {
-                Marshal.ReleaseComObject(m_objCharGenTemp);
+                ReleaseComObj(m_objCharGenTemp);
                 m_objCharGenTemp = null;
             }
 
             if (m_objCharGen != null)
             {
                 m_objMixer.PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
             }
             

@@ -122,7 +122,7 @@ namespace MControls.Business
             if (m_objCharGen != null && enable==false )
             {
                 ((MPLATFORMLib.IMPlugins)_currentSource).PluginsRemove(m_objCharGen);
-                Marshal.ReleaseComObject(m_objCharGen);
+                if (Marshal.IsComObject(m_objCharGen)) Marshal.ReleaseComObject(m_objCharGen);
                 m_objCharGen = null;
                 return;
             }

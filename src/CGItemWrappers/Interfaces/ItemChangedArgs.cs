@@ -1,0 +1,8 @@
+using System;
+
+namespace MControls.CGItemWrappers.Interfaces
+{
+    public class ItemChangedArgs : EventArgs
+    {
+    }
+}
