@@ -1,12 +1,33 @@
-// TEMPORARY skeleton, replaced by the real class.
 using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
-using MControls.Business;
-using MControls.Data;
 
 namespace MControls
 {
-    public class FormPlaylist : Form { public MPLATFORMLib.IMPlaylist m_pPlaylist; }
+    /// <summary>
+    /// Shows the items of a nested playlist in a MiniPlaylistList.
+    /// </summary>
+    public partial class FormPlaylist : Form
+    {
+        /// <summary>The nested playlist that is shown; set before the form is shown.</summary>
+        public MPLATFORMLib.IMPlaylist m_pPlaylist;
+
+        public FormPlaylist()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (m_pPlaylist != null)
+                miniPlaylistList.SetControlledObject(m_pPlaylist);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // Stops the list following the playlist's events once the dialog is gone.
+            miniPlaylistList.SetControlledObject(null);
+            base.OnFormClosed(e);
+        }
+    }
 }
