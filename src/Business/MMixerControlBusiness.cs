@@ -395,7 +395,8 @@ namespace MControls.Business
         /// </summary>
         public void DirectOut(bool status)
         {
-
+            // Init shows black and forgets the background, so it is kept here to restore it.
+            object currBGObject = m_currBGObject;
             m_objMixer.ObjectClose();
             m_objMixer = null;
             m_bSyncMode = status;
@@ -405,8 +406,8 @@ namespace MControls.Business
             m_objMixer.PropsSet("background.direct_out", status.ToString());
 
             // Restores the background that was showing before the rebuild, or black if none was.
-            if (m_currBGObject != null)
-                SetBG(m_currBGObject);
+            if (currBGObject != null)
+                SetBG(currBGObject);
             else
                 SetBlackBG();
         }

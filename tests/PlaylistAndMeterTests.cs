@@ -1,0 +1,76 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using MPLATFORMLib;
+using Xunit;
+
+namespace MControls.Tests
+{
+    public class PlaylistAndMeterTests
+    {
+        [Fact]
+        public void PlaylistListShowsTheItemsAndMovesThePlaylist()
+        {
+            var playlist = new MPlaylistClass();
+            playlist.PlaylistAdd(eMItemType.eMItemType_file, @"C:\clips\intro.mp4", "", out _);
+            playlist.PlaylistAdd(eMItemType.eMItemType_live, "Stand-in Capture 1", "HDMI", out _);
+            playlist.PlaylistAdd(eMItemType.eMItemType_command, "pause", "5", out MItem command);
+            using (var form = new Form())
+            {
+                var list = new MiniPlaylistList { Dock = DockStyle.Fill };
+                form.Controls.Add(list);
+                form.Show();
+                Assert.Null(list.SetControlledObject(playlist));
+                var rows = TestHelpers.Find<ListView>(list, "listViewFiles").Items.Cast<ListViewItem>().ToList();
+
+                Assert.Equal(new[] { "intro.mp4", "Stand-in Capture 1", "00:00:00:00" }, rows.Select(r => r.Text));
+                Assert.Equal(new[] { 0, 1, 3 }, rows.Select(r => r.ImageIndex));
+                Assert.Equal("pause", rows[2].SubItems[2].Text);
+
+                // The active item is shaded, and on top while the playlist runs.
+                playlist.PlaylistPosSet(1, 0, 0);
+                Assert.Equal(new[] { Color.White, Color.FromArgb(222, 232, 254), Color.White }, rows.Select(r => r.BackColor));
+                playlist.FilePlayStart();
+                list.UpdateList(true);
+                rows = TestHelpers.Find<ListView>(list, "listViewFiles").Items.Cast<ListViewItem>().ToList();
+                Assert.Equal(Color.LightSkyBlue, rows[1].BackColor);
+
+                // A double click on a row outside column 2 makes it the active item.
+                rows[2].Selected = true;
+                TestHelpers.Raise(rows[2].ListView, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, rows[2].Bounds.Y + 2, 0));
+                playlist.PlaylistGetByIndex(-2, out _, out _, out MItem active);
+                Assert.Same(command, active);
+                Assert.Same(command, list.SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void AudioMeterShowsEachChannelFromTheSourcesFrames()
+        {
+            using (var form = new Form())
+            {
+                var meter = new MyAudioMeter();
+                form.Controls.Add(meter);
+                form.Show();
+                var file = TestHelpers.PlayingFile();
+
+                Assert.Null(meter.SetControlledObject(file));
+                var channels = meter.Controls.OfType<MyAudioChannel>().Where(c => c.Visible).ToList();
+                Assert.Equal(2, channels.Count);
+                Assert.Equal(26, meter.Width);
+                // The stand-in's sound is at silence, -90 dB.
+                Assert.True(TestHelpers.WaitFor(() => channels.All(c => c.Level == -90 && c.LevelOrg == -90), 5000));
+                var timer = (Timer)typeof(MyAudioMeter).GetField("timerUpdate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(meter);
+                Assert.False(timer.Enabled);
+
+                // Another source that plays nothing: the first one's frames no longer reach the meter.
+                var silent = new MFileClass();
+                silent.FileNameSet("still.mp4", "");
+                Assert.Same(file, meter.SetControlledObject(silent));
+                channels = meter.Controls.OfType<MyAudioChannel>().Where(c => c.Visible).ToList();
+                TestHelpers.Pump(1000);
+                Assert.All(channels, c => Assert.Equal(-60, c.Level));
+            }
+        }
+    }
+}
