@@ -62,26 +62,16 @@ namespace MControls.Tests
 
                 // The snapshot button saves the picture where the save dialog is pointed.
                 string snapshot = Path.Combine(TestHelpers.NewFolder(), "snap.png");
-                var timer = new Timer { Interval = 300 };
-                timer.Tick += (s, e) => AnswerSaveDialog(timer, snapshot);
-                timer.Start();
+                TestHelpers.AnswerNextDialog(dialog =>
+                {
+                    AllControls(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = snapshot;
+                    dialog.AcceptButton.PerformClick();
+                });
                 TestHelpers.Find<Button>(control, "buttonScrsht").PerformClick();
                 Assert.True(File.Exists(snapshot));
                 using (var picture = new Bitmap(snapshot))
                     Assert.Equal(new Size(played.nWidth, played.nHeight), picture.Size);
             }
-        }
-
-        /// <summary>Types the file name into the open save dialog and presses Enter, as a user would.</summary>
-        private static void AnswerSaveDialog(Timer timer, string fileName)
-        {
-            var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-            if (dialog == null)
-                return;
-            timer.Stop();
-            var box = AllControls(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-            box.Text = fileName;
-            dialog.AcceptButton.PerformClick();
         }
 
         private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)

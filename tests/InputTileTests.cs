@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using MControls.Business;
+using MControls.Data;
+using Xunit;
+
+namespace MControls.Tests
+{
+    public class InputTileTests
+    {
+        private const string Url = "udp://localhost:5000";
+
+        private static MDelayUrlControlBusiness NewInput(Preferences preferences, string source)
+        {
+            var model = new MDelayUrlControlData { GroupName = "group", SourcePath = source };
+            return new MDelayUrlControlBusiness(model, "Cam 1", new List<MyUrl> { new MyUrl(Url, "Camera one") }, "tests", preferences)
+            {
+                AnalyzeProfiles = new List<AnalyzeProfile>()
+            };
+        }
+
+        private static void Click(Control tile, string button) => TestHelpers.Raise(TestHelpers.Find<Control>(tile, button), "OnClick", EventArgs.Empty);
+
+        [Fact]
+        public void TileOpensItsSourceAndFollowsPreviewProgramRecordAndMute()
+        {
+            var input = NewInput(TestHelpers.NewPreferences(), Url);
+            input.OnPVW += s => s.InPVW = true;
+            input.OnPGM += s => s.InPGM = true;
+            using (var form = new Form())
+            {
+                var tile = new MDelayInputControl2();
+                form.Controls.Add(tile);
+                form.Show();
+
+                tile.SetBusiness(input);
+                Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+                Assert.Equal(Url, TestHelpers.Find<Label>(tile, "label").Text);
+
+                Click(tile, "muteButton");
+                Assert.True(input.Mute);
+                Click(tile, "muteButton");
+                Assert.False(input.Mute);
+
+                // A click on the live picture puts it in preview; the program button takes the delayed copy.
+                var live = (MPreviewControl3)TestHelpers.Find<Panel>(tile, "previewPanel").Controls[0];
+                Assert.True(TestHelpers.WaitFor(() => live.m_pPreview != null));
+                TestHelpers.Raise(TestHelpers.Find<Panel>(live, "panelPreview"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Assert.True(input.ActiveSrcPVW);
+                var top = TestHelpers.Find<Panel>(tile, "topPanel");
+                Assert.Equal(Color.Orange, top.BackColor);
+                Click(tile, "pgmButton");
+                Assert.False(input.ActiveSrcPVW);
+                Assert.Equal(Color.Red, top.BackColor);
+
+                Click(tile, "recordButton");
+                Assert.True(input.Recorder.InRecording && input.InRecord);
+                Assert.True(File.Exists(input.Recorder.CurrentCapturePath));
+                Assert.True(TestHelpers.WaitFor(() => TestHelpers.Find<Label>(tile, "labelRecordTIme").Text == "00:00:01", 5000));
+                Click(tile, "recordButton");
+                Assert.False(input.Recorder.InRecording || input.InRecord);
+
+                input.Close(true);
+            }
+        }
+
+        [Fact]
+        public void TileAsksForTheUrlWhenTheInputHasNone()
+        {
+            var input = NewInput(TestHelpers.NewPreferences(), null);
+            using (var form = new Form())
+            {
+                var tile = new MDelayInputControl2();
+                form.Controls.Add(tile);
+                form.Show();
+
+                // OK without a URL opens nothing; the settings button asks again.
+                TestHelpers.AnswerNextDialog(dialog => dialog.AcceptButton.PerformClick());
+                tile.SetBusiness(input);
+                Assert.Null(input.Source);
+
+                TestHelpers.AnswerNextDialog(dialog =>
+                {
+                    TestHelpers.Find<ComboBox>(dialog, "comboBoxUrl").SelectedIndex = 0;
+                    TestHelpers.Find<NumericUpDown>(dialog, "numericUpDownDelay").Value = 3;
+                    dialog.AcceptButton.PerformClick();
+                });
+                Click(tile, "settingsButton");
+                Assert.Equal(Url, input.Source);
+                Assert.Equal(3, input.DelayValue);
+                Assert.Equal("Camera one", TestHelpers.Find<Label>(tile, "label").Text);
+                Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+                input.Close(true);
+            }
+        }
+    }
+}
