@@ -63,6 +63,14 @@ namespace MControls.Tests
                 Click(tile, "recordButton");
                 Assert.False(input.Recorder.InRecording || input.InRecord);
 
+                // The statistics button opens a window on the source and one on the delayed copy.
+                Click(tile, "statButton");
+                var statistics = new[] { tile.m_sw1, tile.m_sw2 };
+                Assert.Equal(new[] { "Cam 1", "delay" }, new[] { statistics[0].Text, statistics[1].Text });
+                Assert.All(statistics, window => Assert.StartsWith("video_time=", TestHelpers.Find<TextBox>(window, "textBoxStat").Text));
+                statistics[0].Close();
+                Assert.Null(tile.m_sw1);
+
                 input.Close(true);
             }
         }
@@ -92,6 +100,36 @@ namespace MControls.Tests
                 Assert.Equal(Url, input.Source);
                 Assert.Equal(3, input.DelayValue);
                 Assert.Equal("Camera one", TestHelpers.Find<Label>(tile, "label").Text);
+                Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+                input.Close(true);
+            }
+        }
+
+        [Fact]
+        public void DeviceTileAsksForTheDeviceAndLine()
+        {
+            var input = new MDelayDeviceControlBusiness("group", "Device", new List<MyUrl>(), "tests", TestHelpers.NewPreferences())
+            {
+                AnalyzeProfiles = new List<AnalyzeProfile>()
+            };
+            using (var form = new Form())
+            {
+                var tile = new MDelayInputControl2();
+                form.Controls.Add(tile);
+                form.Show();
+
+                TestHelpers.AnswerNextDialog(dialog =>
+                {
+                    TestHelpers.Find<ComboBox>(dialog, "comboBoxDevice").SelectedItem = "Stand-in Capture 2";
+                    TestHelpers.Find<ComboBox>(dialog, "comboBoxLine").SelectedItem = "Composite";
+                    dialog.AcceptButton.PerformClick();
+                });
+                tile.SetBusiness(input);
+
+                var device = (DeviceModel)input.Source;
+                Assert.Equal("Stand-in Capture 2 - Composite", TestHelpers.Find<Label>(tile, "label").Text);
+                Assert.Equal(new object[] { "Stand-in Capture 2", "Composite", -1 }, new object[] { device.DeviceName, device.LineName, device.FormatIndex });
+                Assert.False(TestHelpers.Find<Control>(tile, "duplicateButton").Visible);
                 Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
                 input.Close(true);
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using MControls.Business;
 using MControls.Data;
 using MLCHARGENLib;
@@ -108,6 +109,31 @@ namespace MControls.Tests
             Assert.Equal(1, count);
             Assert.Equal("(DEMO VERSION)", text);
             Assert.Equal(1, watermark.bShowItem);
+            mixer.Close();
+        }
+
+        [Fact]
+        public void EditorAddsAndRemovesTemplateItems()
+        {
+            var mixer = NewMixer(out _);
+            TestHelpers.AnswerNextDialog(editor =>
+            {
+                Assert.Equal("CG Editor - eMVF_PAL", editor.Text);
+                TestHelpers.Find<TextBox>(editor, "textBoxText").Text = "First";
+                TestHelpers.Find<Button>(editor, "buttonAdd").PerformClick();
+                TestHelpers.Find<TextBox>(editor, "textBoxText").Text = "Second";
+                TestHelpers.Find<Button>(editor, "buttonAdd").PerformClick();
+                TestHelpers.Find<ListBox>(editor, "listBoxItems").SelectedIndex = 0;
+                TestHelpers.Find<Button>(editor, "buttonRemove").PerformClick();
+                editor.Close();
+            });
+            mixer.ShowCgEditor(false);
+
+            mixer.CgTemp.GetItemsCount(out int count);
+            mixer.CgTemp.GetItem(0, out string id);
+            Item(mixer.CgTemp, id, out string text);
+            Assert.Equal(1, count);
+            Assert.Equal("Second", text);
             mixer.Close();
         }
 
