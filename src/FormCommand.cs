@@ -19,28 +19,14 @@ namespace MControls
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (m_pPlaylistItem != null)
-            {
-                string strCommand, strParam;
-                object pTarget;
-                m_pPlaylistItem.ItemCommandGet(out strCommand, out strParam, out pTarget);
-                textBoxCommand.Text = strCommand;
-                textBoxParam.Text = strParam;
-            }
+            m_pPlaylistItem.ItemCommandGet(out string strCommand, out string strParam, out _);
+            textBoxCommand.Text = strCommand;
+            textBoxParam.Text = strParam;
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            try
-            {
-                if (m_pPlaylistItem != null)
-                    m_pPlaylistItem.ItemCommandSet(textBoxCommand.Text, textBoxParam.Text);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.DialogResult = DialogResult.None;
-            }
+            m_pPlaylistItem.ItemCommandSet(textBoxCommand.Text, textBoxParam.Text);
         }
     }
 }

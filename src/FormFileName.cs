@@ -11,8 +11,6 @@ namespace MControls
         /// <summary>The item whose file is edited; set before the form is shown.</summary>
         public MPLATFORMLib.IMFile m_pFile;
 
-        private string m_strLoaded;
-
         public FormFileName()
         {
             InitializeComponent();
@@ -21,11 +19,8 @@ namespace MControls
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (m_pFile != null)
-            {
-                m_pFile.FileNameGet(out m_strLoaded);
-                textBoxFile.Text = m_strLoaded;
-            }
+            m_pFile.FileNameGet(out string strFile);
+            textBoxFile.Text = strFile;
         }
 
         private void buttonBrowse_Click(object sender, EventArgs e)
@@ -37,17 +32,7 @@ namespace MControls
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            try
-            {
-                // Reopening the same path would restart the item, so only a new path is set.
-                if (m_pFile != null && textBoxFile.Text != m_strLoaded)
-                    m_pFile.FileNameSet(textBoxFile.Text, "");
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.DialogResult = DialogResult.None;
-            }
+            m_pFile.FileNameSet(textBoxFile.Text, "");
         }
     }
 }

@@ -19,8 +19,7 @@ namespace MControls
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (m_pPlaylist != null)
-                miniPlaylistList.SetControlledObject(m_pPlaylist);
+            miniPlaylistList.SetControlledObject(m_pPlaylist);
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
