@@ -23,9 +23,9 @@ namespace MControls.Tests
 
         private static void ToggleVideo(Control preview)
         {
-            var item = preview.ContextMenuStrip ?? (ContextMenuStrip)preview.GetType()
+            var menu = (ContextMenuStrip)preview.GetType()
                 .GetField("toolsMenuStrip", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(preview);
-            ((ToolStripMenuItem)item.Items.Cast<ToolStripItem>().First(i => i.Text == "Video")).PerformClick();
+            ((ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Video")).PerformClick();
         }
 
         /// <summary>Runs the same job on MPreviewControl3 and MPreviewControl4, which share their surface.</summary>
