@@ -46,7 +46,8 @@ namespace MControls
         private void comboBoxDevice_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_objLines.DeviceSet("video", (string)comboBoxDevice.SelectedItem, "");
-            FillCombo(comboBoxLine, m_objLines, "video::line-in", null);
+            m_objLines.DeviceGet("video::line-in", out string strLine, out _);
+            FillCombo(comboBoxLine, m_objLines, "video::line-in", strLine);
         }
 
         private void buttonOK_Click(object sender, EventArgs e)

@@ -174,6 +174,7 @@ namespace MControls
                         _myBusiness.AnalyzeProfileName;
                     _addInputForm.ReserveItemName =
                         _myBusiness.ReserveItemName;
+                    _addInputForm.Reconnect = _myBusiness.Reconnect;
 
                     // Reconnect is taken from the dialog only when an analyze profile other than
                     // "None" is selected.

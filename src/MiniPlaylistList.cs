@@ -21,6 +21,7 @@ namespace MControls
 
 		private System.Windows.Forms.ColumnHeader columnFile;
 		private System.Windows.Forms.ColumnHeader columnLen;
+		private System.Windows.Forms.ColumnHeader columnStart;
 
 		public MiniPlaylistList()
 		{
@@ -395,6 +396,7 @@ namespace MControls
 			this.listViewFiles = new ListViewEx();
 			this.columnFile = new System.Windows.Forms.ColumnHeader();
 			this.columnLen = new System.Windows.Forms.ColumnHeader();
+			this.columnStart = new System.Windows.Forms.ColumnHeader();
 			this.SuspendLayout();
 			// 
 			// imageList1
@@ -416,7 +418,8 @@ namespace MControls
 			this.listViewFiles.AllowDrop = true;
 			this.listViewFiles.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnFile,
-            this.columnLen});
+            this.columnLen,
+            this.columnStart});
 			this.listViewFiles.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.listViewFiles.FullRowSelect = true;
 			this.listViewFiles.GridLines = true;
@@ -443,6 +446,11 @@ namespace MControls
 			// 
 			this.columnLen.Text = "Len";
 			this.columnLen.Width = 80;
+			// 
+			// columnStart
+			// 
+			this.columnStart.Text = "Start";
+			this.columnStart.Width = 120;
 			// 
 			// MiniPlaylistList
 			// 

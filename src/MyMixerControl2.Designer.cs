@@ -118,7 +118,6 @@ namespace MControls
             this.trackBarVolume.TickFrequency = 10;
             this.trackBarVolume.Value = 50;
             this.trackBarVolume.Scroll += new System.EventHandler(this.trackBarVolume_Scroll);
-            this.trackBarVolume.MouseDown += new System.Windows.Forms.MouseEventHandler(this.trackBarVolume_MouseDown);
             // 
             // pflButton
             // 

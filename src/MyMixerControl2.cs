@@ -193,8 +193,8 @@ namespace MControls
                 m_objMixer.ObjectStart(null);
                 m_objMixer.FilePlayStart();
 
-                // The streamer takes _outputUrl as it stands now. SetValues assigns the URL only
-                // after Init, so a later URL reaches the streamer through SetOutputURL.
+                // The streamer takes _outputUrl as it stands now; a later URL reaches it through
+                // SetOutputURL.
                 _mudpStreamerControlBusiness = new MStreamerControlBusiness(m_objMixer, _outputUrl, _preferences);
                 _mudpStreamerControlBusiness.OnStreamingState += _mudpStreamerControlBusiness_OnStreamingState;
                 _mudpStreamerControlBusiness.Init();
@@ -203,8 +203,6 @@ namespace MControls
                 // SetVF must run before the safe-margin item is sized, because it sets _width and
                 // _height.
                 SetVF();
-                // SetValues assigns _cgTempFile after Init, so on the first call this takes the
-                // no-file path and creates an empty template.
                 LoadCgTempFromFile();
                 SetBlackBG();
                 string objName;
@@ -322,6 +320,7 @@ namespace MControls
                 m_objMixer.StreamsBackgroundSet("", "black", " transition=Fade", out a, 0);
                 // Null marks that no source object is behind the black background.
                 m_currBGObject = null;
+                _bgMpLink = null;
                 ReleaseComObj(a);
             }
             catch (Exception)
@@ -569,10 +568,10 @@ namespace MControls
         public void SetValues(string outputUrl, string cgTempFile, Preferences preferences, string name)
         {
             _preferences = preferences;
-            Init(pgmPanel, name);
-            FillVFormatsComboBox();
             _outputUrl = outputUrl;
             _cgTempFile = cgTempFile;
+            Init(pgmPanel, name);
+            FillVFormatsComboBox();
         }
 
         public void LoadCgTempFromFile()
@@ -604,6 +603,7 @@ namespace MControls
                 if (mute)
                     ((IMProps)retVal).PropsSet("audio", "false");
                 m_currBGObject = _selectedSource;
+                _bgMpLink = null;
                 ReleaseComObj(retVal);
             }
             catch (Exception)

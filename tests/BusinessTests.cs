@@ -56,6 +56,11 @@ namespace MControls.Tests
             Assert.Equal("Score 1:0", description);
             Assert.Contains("Score 1:0", File.ReadAllText(mixer.CGObjectFilePath));
 
+            // The overlay on air stays on air on the rebuilt mixer.
+            mixer.DirectOut(true);
+            ((IMPlugins)mixer.MixerObject).PluginsGetByIndex(0, out object rebuilt);
+            Assert.Same(overlay, rebuilt);
+
             mixer.AddCG(false);
             ((IMPlugins)mixer.MixerObject).PluginsGetCount(out int plugins);
             Assert.Equal(0, plugins);
@@ -75,6 +80,10 @@ namespace MControls.Tests
             Assert.Equal(streamer.Preferences.UdpStreamURL, streamer.URL);
             Assert.Same(mixer.MixerObject, streamer.SourceObject);
 
+            // A start that fails leaves nothing behind, so the next one streams.
+            mixer.SetOutputURL("");
+            Assert.ThrowsAny<Exception>(() => streamer.StartStreaming());
+            mixer.SetOutputURL(streamer.Preferences.UdpStreamURL);
             streamer.StartStreaming();
             streamer.StopStreaming();
             Assert.Equal(new[] { true, false }, states.ToArray());

@@ -55,10 +55,37 @@ namespace MControls.Tests
 
             var written = new BlockModel { NdiName = "PGM", FullScreen = true, AR = false, WindowLeft = 1, WindowTop = 2, WindowWidth = 3, WindowHeight = 4, Row = 5, Column = 6 };
             written.Renderes.Add("Screen 1");
+            written.Renderes.Add("Screen 2");
             var block = Read<BlockModel>(Write(written));
             Assert.Equal(new object[] { "PGM", true, false, 1, 2, 3, 4, 5, 6 },
                 new object[] { block.NdiName, block.FullScreen, block.AR, block.WindowLeft, block.WindowTop, block.WindowWidth, block.WindowHeight, block.Row, block.Column });
-            Assert.Equal(new[] { "Screen 1" }, block.Renderes);
+            Assert.Equal(new[] { "Screen 1", "Screen 2" }, block.Renderes);
+            Assert.Empty(Read<BlockModel>(Write(new BlockModel { NdiName = "PVW" })).Renderes);
+        }
+
+        [Fact]
+        public void InputSettingsReadBackWhatTheyWrite()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var device = Read<MDelayDeviceControlData>(Write(new MDelayDeviceControlData
+                {
+                    GroupName = "A", SourcePath = "dev", DelayTime = 2.5m, ReserveItemName = "Cam 2", AnalyzeProfileName = "Black", Reconnect = true,
+                    DeviceInfo = new DeviceModel { DeviceName = "Stand-in Capture 1", LineName = "HDMI", FormatIndex = 2 }
+                }));
+                Assert.Equal(new object[] { InputControlType.DelayDevice, "A", "dev", 2.5m, "Cam 2", "Black", true, "Stand-in Capture 1", "HDMI", 2 },
+                    new object[] { device.InputType, device.GroupName, device.SourcePath, device.DelayTime, device.ReserveItemName, device.AnalyzeProfileName,
+                        device.Reconnect, device.DeviceInfo.DeviceName, device.DeviceInfo.LineName, device.DeviceInfo.FormatIndex });
+
+                var file = Read<MFileControlData>(Write(new MFileControlData { GroupName = "B", SourcePath = "clip.mp4", MarkIn = 1.5, MarkOut = 9.25 }));
+                Assert.Equal(new object[] { "B", "clip.mp4", 1.5, 9.25 }, new object[] { file.GroupName, file.SourcePath, file.MarkIn, file.MarkOut });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

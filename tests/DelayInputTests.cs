@@ -130,11 +130,30 @@ namespace MControls.Tests
             input.DoOpen(Url);
 
             Assert.True(TestHelpers.WaitFor(() => reserveOnProgram, 30000));
-            Assert.Contains("Black frame detected... ", failures);
+            // The failure is reported once, and the open that it interrupts adds none.
+            TestHelpers.Pump(4000);
+            Assert.Equal(new[] { "Black frame detected... " }, failures);
             Assert.Equal(ReserveState.Failed, input.CurrentReserveState);
             Assert.Equal("0", reserve.TransitionTime);
             input.Close(true);
             reserve.Close(true);
+        }
+
+        [Fact]
+        public void SilentSoundFailsTheUrlInput()
+        {
+            var preferences = TestHelpers.NewPreferences();
+            preferences.ReconnectPlus = true;
+            var input = NewUrlInput(preferences);
+            var failures = new List<string>();
+            input.OnFail += (s, message) => failures.Add(message);
+            input.AnalyzeProfiles = new List<AnalyzeProfile> { new AnalyzeProfile("Silence") { SilenceCheck = true } };
+            input.AnalyzeProfileName = "Silence";
+
+            input.DoOpen(Url);
+
+            Assert.True(TestHelpers.WaitFor(() => failures.Contains("Audio problem detected... ")));
+            input.Close(true);
         }
 
         [Fact]

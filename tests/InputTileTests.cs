@@ -76,6 +76,27 @@ namespace MControls.Tests
         }
 
         [Fact]
+        public void RestoredTileKeepsTheInputsReconnect()
+        {
+            var preferences = TestHelpers.NewPreferences();
+            preferences.ReconnectPlus = true;
+            var input = NewInput(preferences, Url);
+            input.AnalyzeProfiles.Add(new AnalyzeProfile("Watch"));
+            input.AnalyzeProfileName = "Watch";
+            input.Reconnect = true;
+            using (var form = new Form())
+            {
+                var tile = new MDelayInputControl2();
+                form.Controls.Add(tile);
+                form.Show();
+
+                tile.SetBusiness(input);
+                Assert.True(input.Reconnect);
+                input.Close(true);
+            }
+        }
+
+        [Fact]
         public void TileAsksForTheUrlWhenTheInputHasNone()
         {
             var input = NewInput(TestHelpers.NewPreferences(), null);
@@ -131,6 +152,13 @@ namespace MControls.Tests
                 Assert.Equal(new object[] { "Stand-in Capture 2", "Composite", -1 }, new object[] { device.DeviceName, device.LineName, device.FormatIndex });
                 Assert.False(TestHelpers.Find<Control>(tile, "duplicateButton").Visible);
                 Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+
+                // Reopened on another device, the settings dialog shows that one.
+                input.DoOpen(new DeviceModel { DeviceName = "Stand-in Capture 1", LineName = "HDMI" });
+                object shown = null;
+                TestHelpers.AnswerNextDialog(dialog => { shown = TestHelpers.Find<ComboBox>(dialog, "comboBoxDevice").SelectedItem; dialog.Close(); });
+                Click(tile, "settingsButton");
+                Assert.Equal("Stand-in Capture 1", shown);
                 input.Close(true);
             }
         }

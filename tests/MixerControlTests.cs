@@ -44,6 +44,25 @@ namespace MControls.Tests
         }
 
         [Fact]
+        public void SetValuesHandsTheUrlToTheStreamerAndLoadsTheTemplate()
+        {
+            string templateFile = Path.Combine(TestHelpers.NewFolder(), "template.xml");
+            var template = new CoMLCharGenClass();
+            string first = "", second = "";
+            template.AddNewItem("Title", 0.1, 0.1, 1, 1, ref first);
+            template.AddNewItem("Score", 0.1, 0.8, 1, 1, ref second);
+            template.SaveToXMLFile(templateFile, 1);
+
+            var mixer = new MyMixerControl2();
+            mixer.SetValues("udp://localhost:6000", templateFile, TestHelpers.NewPreferences(), "PGM");
+
+            Assert.Equal("udp://localhost:6000", mixer.StreamerBusiness.URL);
+            mixer.CgTemp.GetItemsCount(out int count);
+            Assert.Equal(2, count);
+            mixer.Close();
+        }
+
+        [Fact]
         public void InputBecomesTheBackgroundAndAgainAnOverlayStream()
         {
             var mixer = NewMixer(out _);
@@ -63,6 +82,12 @@ namespace MControls.Tests
             stream.FileNameGet(out string streamPath);
             Assert.Equal("videoStream", streamId);
             Assert.Equal(path, streamPath);
+
+            // After black the same input is the background again.
+            mixer.SetBlackBG();
+            mixer.SetBG(input);
+            ((IMStreams)mixer.MixerObject).StreamsBackgroundGet(out _, out string again, out _);
+            Assert.Equal(path, again);
             input.Close(true);
             mixer.Close();
         }

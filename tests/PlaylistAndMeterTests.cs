@@ -45,6 +45,49 @@ namespace MControls.Tests
         }
 
         [Fact]
+        public void StartColumnOpensTheDialogOfTheRowsKind()
+        {
+            var playlist = new MPlaylistClass();
+            playlist.PlaylistAdd(eMItemType.eMItemType_file, "intro.mp4", "", out _);
+            playlist.PlaylistAdd(eMItemType.eMItemType_live, "Stand-in Capture 1", "SDI 2", out MItem live);
+            using (var form = new Form())
+            {
+                var list = new MiniPlaylistList();
+                form.Controls.Add(list);
+                form.Show();
+                list.SetControlledObject(playlist);
+                var view = TestHelpers.Find<ListView>(list, "listViewFiles");
+                Form opened = null;
+                object line = null;
+
+                void DoubleClickStart(int row)
+                {
+                    view.Items[row].Selected = true;
+                    int x = view.Columns[0].Width + view.Columns[1].Width + 5;
+                    TestHelpers.Raise(view, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, x, view.Items[row].Bounds.Y + 2, 0));
+                }
+
+                TestHelpers.AnswerNextDialog(dialog => { opened = dialog; dialog.Close(); });
+                DoubleClickStart(0);
+                Assert.IsType<FormFileName>(opened);
+
+                // The live dialog: another device brings one of its lines, and OK sets both.
+                TestHelpers.AnswerNextDialog(dialog =>
+                {
+                    opened = dialog;
+                    TestHelpers.Find<ComboBox>(dialog, "comboBoxDevice").SelectedItem = "Stand-in Capture 2";
+                    line = TestHelpers.Find<ComboBox>(dialog, "comboBoxLine").SelectedItem;
+                    dialog.AcceptButton.PerformClick();
+                });
+                DoubleClickStart(1);
+                Assert.IsType<FormLive>(opened);
+                ((IMDevice)live).DeviceGet("video", out string device, out _);
+                ((IMDevice)live).DeviceGet("video::line-in", out string itemLine, out _);
+                Assert.Equal(new object[] { "Stand-in Capture 2", "HDMI", "HDMI" }, new[] { device, line, itemLine });
+            }
+        }
+
+        [Fact]
         public void AudioMeterShowsEachChannelFromTheSourcesFrames()
         {
             using (var form = new Form())

@@ -71,7 +71,20 @@ namespace MControls.Business
 
         public IInputControlData InputControlData { get; set; }
 
-        public object Source { get; set; }
+        private object _source;
+
+        /// <summary>
+        /// Setting the source always raises OnSourcePathChanged, even when the value is the same.
+        /// </summary>
+        public object Source
+        {
+            get => _source;
+            set
+            {
+                _source = value;
+                OnSourcePathChanged?.Invoke(this);
+            }
+        }
 
         public MDelayDeviceControlBusiness(string groupName, string title, List<MyUrl> ndiList, string fenrivelName, Preferences preferences)
             : this(preferences, fenrivelName, ndiList)

@@ -300,6 +300,7 @@ namespace MControls.Business
         }
         
         private bool _openSyncFlag = false;
+        private bool _audioTimerStartFlag = false;
         private int _silenceInterval = 0;
         private int _silenceRecheckCount = 0;
         private bool _checkAudioFrames = false;
@@ -363,10 +364,17 @@ namespace MControls.Business
         }
 
         /// <summary>
-        /// The flag is cleared before TryOpenSync runs, so each request triggers only one call.
+        /// The flag is cleared before TryOpenSync runs, so each request triggers only one call. The
+        /// silence timer is started here too, because a Windows Forms timer ticks only on the UI
+        /// thread.
         /// </summary>
         private void _openSyncTimer_Tick(object sender, EventArgs e)
         {
+            if (_audioTimerStartFlag)
+            {
+                _audioTimerStartFlag = false;
+                _audioTimer.Start();
+            }
             if (_openSyncFlag)
             {
                 _openSyncFlag = false;
@@ -850,7 +858,7 @@ namespace MControls.Business
                 // The silence timer fires once per full window. For example, a 500 ms interval
                 // with 4 rechecks gives 2000 ms.
                 this._audioTimer.Interval = _silenceInterval * _silenceRecheckCount;
-                this._audioTimer.Start();
+                _audioTimerStartFlag = true;
             }
             else
             {
@@ -878,16 +886,16 @@ namespace MControls.Business
         }
 
         /// <summary>
-        /// Runs on the UI thread once TryOpen has handed the open over for frame analysis: the
-        /// file's frames go to the analyzer, then the open completes with the flags TryOpen saved.
-        /// A failure is handled like any other input failure.
+        /// Runs on the UI thread once TryOpen has handed the open over for frame analysis: the open
+        /// completes with the flags TryOpen saved, then the file's frames go to the analyzer. A
+        /// failure is handled like any other input failure.
         /// </summary>
         private void TryOpenSync()
         {
             try
             {
-                m_objFile.OnFrame += M_objFile_OnFrame;
                 CompleteOpen(_inPvw, _inPgm, InRecord);
+                m_objFile.OnFrame += M_objFile_OnFrame;
             }
             catch (Exception ex)
             {

@@ -410,6 +410,9 @@ namespace MControls.Business
                 SetBG(currBGObject);
             else
                 SetBlackBG();
+            // The overlay that was on air goes on the new mixer.
+            if (CgIsActive)
+                m_objMixer.PluginsAdd(m_objCharGen, 0L);
         }
 
         public void SetOutputURL(string outputUrl)

@@ -62,9 +62,10 @@ namespace MControls.Business
         {
             if (_writer != null)
                 return;
-            _writer = new MWriterClass();
-            _writer.WriterNameSet(URL, EncodeStr + " video::b='" + VideoBitrate + "' audio::b='" + AudioBitrate + "'");
-            _writer.ObjectStart(_mixer);
+            var writer = new MWriterClass();
+            writer.WriterNameSet(URL, EncodeStr + " video::b='" + VideoBitrate + "' audio::b='" + AudioBitrate + "'");
+            writer.ObjectStart(_mixer);
+            _writer = writer;
             int interval = (int)(CheckConnectionInterval * 1000);
             _checkTimer = new Timer(CheckConnection, null, interval, interval);
             OnStreamingState?.Invoke(true);

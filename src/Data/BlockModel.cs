@@ -7,8 +7,8 @@ using System.Xml.Serialization;
 namespace MControls.Data
 {
     /// <summary>
-    /// Saved as a "splitblock" element with each setting as an attribute, followed by a nested
-    /// "renderers" element.
+    /// Saved as a "splitblock" element with each setting as an attribute, holding one "renderer"
+    /// element per renderer.
     /// </summary>
     [Serializable]
     public class BlockModel : IXmlSerializable
@@ -99,16 +99,15 @@ namespace MControls.Data
             writer.WriteAttributeString("row", Row.ToString());
             writer.WriteAttributeString("column", Column.ToString());
 
-            writer.WriteStartElement("renderers");
-
             foreach (var r in Renderes)
             {
+                writer.WriteStartElement("renderer");
                 writer.WriteAttributeString("renderername", r);
+                writer.WriteEndElement();
             }
-            // The first call closes "renderers" and the second closes "splitblock". Swapping or
-            // dropping either breaks the nesting.
-            writer.WriteEndElement();
-            writer.WriteEndElement();
+            // "splitblock" always gets its own end element, which ends ReadXml's loop even when
+            // there are no renderers.
+            writer.WriteFullEndElement();
         }
     }
 }

@@ -36,6 +36,18 @@ namespace MControls.Data
 
         public void ReadXml(System.Xml.XmlReader reader)
         {
+            GroupName = reader.GetAttribute("groupname");
+            SourcePath = reader.GetAttribute("sourcepath");
+            DelayTime = decimal.Parse(reader.GetAttribute("delaytime"));
+            ReserveItemName = reader.GetAttribute("reserveitemname");
+            AnalyzeProfileName = reader.GetAttribute("analyzeprofilename");
+            Reconnect = bool.Parse(reader.GetAttribute("reconnect"));
+            DeviceInfo = new DeviceModel
+            {
+                DeviceName = reader.GetAttribute("devicename"),
+                LineName = reader.GetAttribute("linename"),
+                FormatIndex = int.Parse(reader.GetAttribute("formatindex"))
+            };
         }
 
         /// <summary>

@@ -26,7 +26,12 @@ namespace MControls.Data
 
         public void ReadXml(XmlReader reader)
         {
-
+            GroupName = reader.GetAttribute("groupname");
+            SourcePath = reader.GetAttribute("sourcepath");
+            DelayTime = decimal.Parse(reader.GetAttribute("delaytime"));
+            ReserveItemName = reader.GetAttribute("reserveitemname");
+            AnalyzeProfileName = reader.GetAttribute("analyzeprofilename");
+            Reconnect = bool.Parse(reader.GetAttribute("reconnect"));
         }
 
         public void WriteXml(XmlWriter writer)

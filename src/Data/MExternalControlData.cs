@@ -23,7 +23,8 @@ namespace MControls.Data
 
         public void ReadXml(XmlReader reader)
         {
-
+            GroupName = reader.GetAttribute("groupname");
+            SourcePath = reader.GetAttribute("sourcepath");
         }
 
         public void WriteXml(XmlWriter writer)

@@ -25,7 +25,10 @@ namespace MControls.Data
 
         public void ReadXml(XmlReader reader)
         {
-
+            GroupName = reader.GetAttribute("groupname");
+            SourcePath = reader.GetAttribute("sourcepath");
+            MarkIn = double.Parse(reader.GetAttribute("markin"));
+            MarkOut = double.Parse(reader.GetAttribute("markout"));
         }
         public void WriteXml(XmlWriter writer)
         {

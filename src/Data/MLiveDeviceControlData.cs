@@ -18,7 +18,14 @@ namespace MControls.Data
 
         public void ReadXml(XmlReader reader)
         {
-
+            GroupName = reader.GetAttribute("groupname");
+            SourcePath = reader.GetAttribute("sourcepath");
+            DeviceInfo = new DeviceModel
+            {
+                DeviceName = reader.GetAttribute("devicename"),
+                LineName = reader.GetAttribute("linename"),
+                FormatIndex = int.Parse(reader.GetAttribute("formatindex"))
+            };
         }
 
         public void WriteXml(XmlWriter writer)

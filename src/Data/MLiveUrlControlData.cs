@@ -22,7 +22,8 @@ namespace MControls.Data
         }
         public void ReadXml(XmlReader reader)
         {
-
+            GroupName = reader.GetAttribute("groupname");
+            SourcePath = reader.GetAttribute("sourcepath");
         }
 
         
