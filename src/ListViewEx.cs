@@ -41,6 +41,16 @@ namespace MControls
                 value = picker.MinDate.Date + value.TimeOfDay;
             picker.Value = value;
 
+            // The picker covers the cell: a double press on it selects its row and is the list's
+            // double click at that point.
+            picker.MouseDown += (sender, e) =>
+            {
+                if (e.Clicks != 2)
+                    return;
+                item.Selected = true;
+                Point point = this.PointToClient(picker.PointToScreen(e.Location));
+                OnMouseDoubleClick(new MouseEventArgs(e.Button, e.Clicks, point.X, point.Y, e.Delta));
+            };
             pickers.Add((item, subItem, picker));
             this.Controls.Add(picker);
             // Mono's list draws its rows in a child control; the picker must be above it.

@@ -153,6 +153,9 @@ namespace MControls.Tests
             input.DoOpen(Url);
 
             Assert.True(TestHelpers.WaitFor(() => failures.Contains("Audio problem detected... ")));
+            // The check starts once the open has completed, so the open under it fails no more.
+            TestHelpers.Pump(6000);
+            Assert.All(failures.ToArray(), failure => Assert.Equal("Audio problem detected... ", failure));
             input.Close(true);
         }
 

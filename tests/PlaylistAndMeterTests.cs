@@ -67,8 +67,11 @@ namespace MControls.Tests
                     TestHelpers.Raise(view, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, x, view.Items[row].Bounds.Y + 2, 0));
                 }
 
+                // The file row's start cell is under its picker: a double press there opens the row's dialog.
+                Assert.False(view.Items[0].Selected);
+                var picker = view.Controls.OfType<DateTimePicker>().Single(p => p.Bounds.Contains(view.Columns[0].Width + view.Columns[1].Width + 5, view.Items[0].Bounds.Y + 2));
                 TestHelpers.AnswerNextDialog(dialog => { opened = dialog; dialog.Close(); });
-                DoubleClickStart(0);
+                TestHelpers.Raise(picker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, 5, 2, 0));
                 Assert.IsType<FormFileName>(opened);
 
                 // The live dialog: another device brings one of its lines, and OK sets both.

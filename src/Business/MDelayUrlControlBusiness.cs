@@ -365,8 +365,8 @@ namespace MControls.Business
 
         /// <summary>
         /// The flag is cleared before TryOpenSync runs, so each request triggers only one call. The
-        /// silence timer is started here too, because a Windows Forms timer ticks only on the UI
-        /// thread.
+        /// silence timer is started here too, once an open has completed, because a Windows Forms
+        /// timer ticks only on the UI thread.
         /// </summary>
         private void _openSyncTimer_Tick(object sender, EventArgs e)
         {
@@ -638,6 +638,7 @@ namespace MControls.Business
         {
             _mFileWriterControlViewModel?.Close();
             _audioTimer.Stop();
+            _audioTimerStartFlag = false;
             m_objFile?.ObjectClose();
             m_objFile = null;
             _delayFile?.ObjectClose();
@@ -858,7 +859,6 @@ namespace MControls.Business
                 // The silence timer fires once per full window. For example, a 500 ms interval
                 // with 4 rechecks gives 2000 ms.
                 this._audioTimer.Interval = _silenceInterval * _silenceRecheckCount;
-                _audioTimerStartFlag = true;
             }
             else
             {
@@ -905,7 +905,8 @@ namespace MControls.Business
 
         /// <summary>
         /// The second half of an open: preview, format and names, the delay buffer and its delayed
-        /// copy, the watcher, and the PVW, PGM and record flags saved before the open.
+        /// copy, the watcher, the PVW, PGM and record flags saved before the open, and last the
+        /// silence check.
         /// </summary>
         private void CompleteOpen(bool t, bool t1, bool t2)
         {
@@ -951,6 +952,9 @@ namespace MControls.Business
             {
                 Recorder.StartRecording(SourceObject);
             }
+            // The source plays now, so the UI timer may start the silence timer.
+            if (_checkAudioFrames)
+                _audioTimerStartFlag = true;
         }
 
         /// <summary>
