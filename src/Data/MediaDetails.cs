@@ -73,11 +73,9 @@ namespace MControls.Data
 
         public static byte[] ResizeImage(MemoryStream ms, int targetSize)
         {
-            Image image = Image.FromStream(ms);
-
-            Image resized = Resize(image, targetSize);
-
-            return ImageToByteArray(resized);
+            using (Image image = Image.FromStream(ms))
+            using (Image resized = Resize(image, targetSize))
+                return ImageToByteArray(resized);
         }
 
         public static string GetSafeString(string instr)
@@ -291,7 +289,7 @@ namespace MControls.Data
                     strReturn = strReturn.Replace("S", "0");
                     string stringSecond = totalseconds.ToString();
 
-                    for (int i = 0; i < stringSecond.Length; i++)
+                    for (int i = Math.Max(0, stringSecond.Length - splaces.Count); i < stringSecond.Length; i++)
                     {
                         StringBuilder sb = new StringBuilder(strReturn);
                         sb[splaces[splaces.Count - stringSecond.Length + i]] = stringSecond[i];
@@ -308,7 +306,7 @@ namespace MControls.Data
                     strReturn = strReturn.Replace("M", "0");
                     string stringMinute = m.ToString();
 
-                    for (int i = 0; i < stringMinute.Length; i++)
+                    for (int i = Math.Max(0, stringMinute.Length - mplaces.Count); i < stringMinute.Length; i++)
                     {
                         StringBuilder sb = new StringBuilder(strReturn);
                         sb[mplaces[mplaces.Count - stringMinute.Length + i]] = stringMinute[i];
@@ -320,7 +318,7 @@ namespace MControls.Data
                     {
                         string stringSecond = s.ToString();
 
-                        for (int i = 0; i < stringSecond.Length; i++)
+                        for (int i = Math.Max(0, stringSecond.Length - splaces.Count); i < stringSecond.Length; i++)
                         {
                             StringBuilder sb = new StringBuilder(strReturn);
                             sb[splaces[splaces.Count - stringSecond.Length + i]] = stringSecond[i];
@@ -341,7 +339,7 @@ namespace MControls.Data
                 strReturn = strReturn.Replace("H", "0");
                 string stringHour = h.ToString();
 
-                for (int i = 0; i < stringHour.Length; i++)
+                for (int i = Math.Max(0, stringHour.Length - hplaces.Count); i < stringHour.Length; i++)
                 {
                     StringBuilder sb = new StringBuilder(strReturn);
                     sb[hplaces[hplaces.Count - stringHour.Length + i]] = stringHour[i];
@@ -353,7 +351,7 @@ namespace MControls.Data
                 {
                     string stringSecond = s.ToString();
 
-                    for (int i = 0; i < stringSecond.Length; i++)
+                    for (int i = Math.Max(0, stringSecond.Length - splaces.Count); i < stringSecond.Length; i++)
                     {
                         StringBuilder sb = new StringBuilder(strReturn);
                         sb[splaces[splaces.Count - stringSecond.Length + i]] = stringSecond[i];
@@ -367,7 +365,7 @@ namespace MControls.Data
                     s = s - min * 60;
                     string stringMinute = min.ToString();
 
-                    for (int i = 0; i < stringMinute.Length; i++)
+                    for (int i = Math.Max(0, stringMinute.Length - mplaces.Count); i < stringMinute.Length; i++)
                     {
                         StringBuilder sb = new StringBuilder(strReturn);
                         sb[mplaces[mplaces.Count - stringMinute.Length + i]] = stringMinute[i];
@@ -379,7 +377,7 @@ namespace MControls.Data
                     {
                         string stringSecond = s.ToString();
 
-                        for (int i = 0; i < stringSecond.Length; i++)
+                        for (int i = Math.Max(0, stringSecond.Length - splaces.Count); i < stringSecond.Length; i++)
                         {
                             StringBuilder sb = new StringBuilder(strReturn);
                             sb[splaces[splaces.Count - stringSecond.Length + i]] = stringSecond[i];
