@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using MControls.Business;
 using MControls.Data;
 using MPLATFORMLib;
@@ -67,6 +68,25 @@ namespace MControls.Tests
 
             Feed(analyzer, n => picture, 4500);
             Assert.Equal(1, frozen);
+        }
+
+        [Fact]
+        public void EachCheckKeepsItsOwnIntervalWhenTheIntervalsDiffer()
+        {
+            // Freezes are checked every second in the first and every four seconds in the second,
+            // with black checked every two in both; a repeat is reported at the second check.
+            var shorter = new FrameAnalyzer(1, 1, 2, 1, 50);
+            var longer = new FrameAnalyzer(4, 1, 2, 1, 50);
+            int frozenShorter = 0, frozenLonger = 0;
+            shorter.FreezeNotify += () => Interlocked.Increment(ref frozenShorter);
+            longer.FreezeNotify += () => Interlocked.Increment(ref frozenLonger);
+            IntPtr picture = Picture((x, y) => (byte)(x ^ y));
+
+            var feedLonger = Task.Run(() => Feed(longer, n => picture, 7200));
+            Feed(shorter, n => picture, 3000);
+            Assert.Equal(1, frozenShorter);
+            feedLonger.Wait();
+            Assert.Equal(1, frozenLonger);
         }
 
         [Fact]

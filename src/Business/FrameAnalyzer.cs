@@ -53,6 +53,7 @@ namespace MControls.Business
                 // then 5. Zero disables that check, so it never shortens the interval.
                 _interval = Math.Max(_freezeInterval, _blackInterval);
                 if (_freezeInterval != 0 && _freezeInterval < _interval) _interval = _freezeInterval;
+                if (_blackInterval != 0 && _blackInterval < _interval) _interval = _blackInterval;
                 // Starting the counter at the interval lets the first eligible frame be checked at
                 // once when the interval is not below FreezeInterval.
                 _freezeCounter = _interval;
@@ -72,6 +73,7 @@ namespace MControls.Business
             {
                 _blackInterval = value;
                 _interval = Math.Max(_freezeInterval, _blackInterval);
+                if (_freezeInterval != 0 && _freezeInterval < _interval) _interval = _freezeInterval;
                 if (_blackInterval != 0 && _blackInterval < _interval) _interval = _blackInterval;
                 _blackCounter = _interval;
             }
@@ -196,16 +198,18 @@ namespace MControls.Business
                 // A negative height marks a top-down bitmap; only its magnitude is used for the
                 // size.
                 int height = data.Props.vidProps.nHeight > 0 ? data.Props.vidProps.nHeight : data.Props.vidProps.nHeight * -1;
-                var bitmap = new Bitmap(width, height, stride, PixelFormat.Format32bppArgb, (IntPtr)data.VideoPtr);
-                var memoryStream = new MemoryStream();
-                bitmap.Save(memoryStream, ImageFormat.Jpeg);
-                byte[] framebyte = memoryStream.ToArray();
+                byte[] framebyte;
+                using (var bitmap = new Bitmap(width, height, stride, PixelFormat.Format32bppArgb, (IntPtr)data.VideoPtr))
+                using (var memoryStream = new MemoryStream()){
+                    bitmap.Save(memoryStream, ImageFormat.Jpeg);
+                    framebyte = memoryStream.ToArray();
+                }
                 string framestr = Convert.ToBase64String(framebyte);
                 
                 // check black frame
                 bool isBlack = false;
                 if(_blackInterval != 0){
-                    if(_blackCounter < _blackInterval) _blackCounter++;
+                    if(_blackCounter < _blackInterval) _blackCounter += _interval;
                     else{
                         // The ratio counts characters of the JPEG's Base64 text taken by repeats
                         // of this fixed pattern, so it depends on the JPEG encoder's output.
@@ -223,7 +227,7 @@ namespace MControls.Business
 
                 // check freeze
                 if(_freezeInterval != 0 && !isBlack){
-                    if(_freezeCounter < _freezeInterval) _freezeCounter++;
+                    if(_freezeCounter < _freezeInterval) _freezeCounter += _interval;
                     else{
                         CheckFreeze(framestr);
                         _freezeCounter = _interval;
