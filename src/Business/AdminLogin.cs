@@ -33,10 +33,10 @@ namespace MControls.Business
                         if (appKey != null) appKey.SetValue("LOGINUSERNAME", eUsername);
                         else
                         {
-                            // The created subkey replaces the SOFTWARE handle in this variable, so
-                            // only the new key is disposed below.
-                            softwareKey = softwareKey.CreateSubKey("GALROVEL\\" + _appName);
-                            softwareKey.SetValue("LOGINUSERNAME", eUsername);
+                            // The created subkey has its own handle, so the SOFTWARE handle is
+                            // still disposed below.
+                            using (RegistryKey newKey = softwareKey.CreateSubKey("GALROVEL\\" + _appName))
+                                newKey.SetValue("LOGINUSERNAME", eUsername);
                         }
                         if (softwareKey != null) softwareKey.Dispose();
                     }
@@ -62,8 +62,8 @@ namespace MControls.Business
                         if (appKey != null) appKey.SetValue("LOGINPASSWORD", ePassword);
                         else
                         {
-                            softwareKey = softwareKey.CreateSubKey("GALROVEL\\" + _appName);
-                            softwareKey.SetValue("LOGINPASSWORD", ePassword);
+                            using (RegistryKey newKey = softwareKey.CreateSubKey("GALROVEL\\" + _appName))
+                                newKey.SetValue("LOGINPASSWORD", ePassword);
                         }
                         if (softwareKey != null) softwareKey.Dispose();
                     }
