@@ -137,7 +137,8 @@ namespace MControls.Tests
             Assert.Equal("62:05", MediaDetails.DBL2CGTimer(3725, "MM:SS", false));
             Assert.Equal("0065", MediaDetails.DBL2CGTimer(65.7, "SSSS", false));
             Assert.Equal("٠١:٠٢", MediaDetails.DBL2CGTimer(62, "MM:SS", true));
-            Assert.Equal("25", MediaDetails.DBL2CGTimer(125, "SS", false));
+            Assert.Equal("125", MediaDetails.DBL2CGTimer(125, "SS", false));
+            Assert.Equal("100:00", MediaDetails.DBL2CGTimer(6000, "MM:SS", false));
             Assert.Equal("01", MediaDetails.DBL2CGTimer(3725, "HH", false));
         }
 

@@ -296,6 +296,10 @@ namespace MControls.Data
 
                         strReturn = sb.ToString();
                     }
+                    // The largest unit's digits beyond its places go in front of its first place,
+                    // e.g. 125 in SS reads 125 and 6000 seconds in MM:SS read 100:00.
+                    if (splaces.Count > 0)
+                        strReturn = strReturn.Insert(splaces[0], stringSecond.Substring(0, Math.Max(0, stringSecond.Length - splaces.Count)));
                 }
                 else
                 {
@@ -326,7 +330,7 @@ namespace MControls.Data
                             strReturn = sb.ToString();
                         }
                     }
-
+                    strReturn = strReturn.Insert(mplaces[0], stringMinute.Substring(0, Math.Max(0, stringMinute.Length - mplaces.Count)));
                 }
             }
             else
@@ -386,6 +390,7 @@ namespace MControls.Data
                         }
                     }
                 }
+                strReturn = strReturn.Insert(hplaces[0], stringHour.Substring(0, Math.Max(0, stringHour.Length - hplaces.Count)));
             }
 
             if (farsinum)
