@@ -674,7 +674,7 @@ namespace MControls
             MElement rotateEl, root;
             m_objMixer.ElementsGetByIndex(0, out root);
             var parrameters = "stream_id='" + streamId +"'"+
-                              "w=1 h =1  show=1";
+                              " w=1 h =1  show=1";
             ((IMElements)root).ElementsAdd("", "video", parrameters, out rotateEl, 0);
             return rotateEl;
         }
@@ -882,6 +882,9 @@ namespace MControls
             {
                 if (m_objCharGenTemp == null)
                     return;
+                // Without a template path, the template goes on air through a temp file.
+                if (string.IsNullOrEmpty(_cgTempFile))
+                    _cgTempFile = Path.GetTempFileName();
                 ((IMLXMLPersist)m_objCharGenTemp).SaveToXMLFile(_cgTempFile, 1);
                 LoadCGFromFile();
                 CgIsActive = true;
@@ -967,9 +970,8 @@ namespace MControls
             {
                 m_objMixer.PreviewEnable("", 1, videoToolStripMenuItem.Checked ? 1 : 0);
                 double rate = (double)trackBarVolume.Value / trackBarVolume.Maximum;
-                // This start-up level uses a -60 scale, so value 50 gives -30. Scrolling then
-                // applies the -30 scale.
-                m_objMixer.PreviewAudioVolumeSet("", -1, -60 * (1 - rate));
+                // The start-up level uses the same -30 scale as scrolling, so value 50 gives -15.
+                m_objMixer.PreviewAudioVolumeSet("", -1, -30 * (1 - rate));
                  _foreColor = pflButton.ForeColor;
                 _backColor = pflButton.BackColor;
                 pflButton.ForeColor = Color.White;

@@ -56,10 +56,13 @@ namespace MControls.Tests
             Assert.Equal("Score 1:0", description);
             Assert.Contains("Score 1:0", File.ReadAllText(mixer.CGObjectFilePath));
 
-            // The overlay on air stays on air on the rebuilt mixer.
+            // The overlay on air moves to the rebuilt mixer.
+            before = mixer.MixerObject;
             mixer.DirectOut(true);
             ((IMPlugins)mixer.MixerObject).PluginsGetByIndex(0, out object rebuilt);
             Assert.Same(overlay, rebuilt);
+            ((IMPlugins)before).PluginsGetCount(out int left);
+            Assert.Equal(0, left);
 
             mixer.AddCG(false);
             ((IMPlugins)mixer.MixerObject).PluginsGetCount(out int plugins);
@@ -88,11 +91,32 @@ namespace MControls.Tests
             streamer.StopStreaming();
             Assert.Equal(new[] { true, false }, states.ToArray());
 
-            // Closing the mixer under a running stream is seen at the next connection check.
+            // Rebuilding the mixer closes the stream on the old one at once.
             streamer.StartStreaming();
             mixer.DirectOut(false);
-            Assert.True(TestHelpers.WaitFor(() => { lock (states) return states.Count == 4; }, 5000));
-            Assert.Equal(new[] { true, false, true, false }, states.ToArray());
+            lock (states) Assert.Equal(new[] { true, false, true, false }, states.ToArray());
+
+            // Closing the mixer under a running stream is seen at the next connection check.
+            mixer.StreamerBusiness.OnStreamingState += state => { lock (states) states.Add(state); };
+            mixer.StreamerBusiness.StartStreaming();
+            ((IMObject)mixer.MixerObject).ObjectClose();
+            Assert.True(TestHelpers.WaitFor(() => { lock (states) return states.Count == 6; }, 5000));
+            Assert.Equal(new[] { true, false, true, false, true, false }, states.ToArray());
+            mixer.Close();
+        }
+
+        [Fact]
+        public void TemplateGoesOnAirWithoutATemplateFile()
+        {
+            var mixer = new MMixerControlBusiness(null, "", TestHelpers.NewPreferences());
+            mixer.Init(new Panel());
+            string itemId = "";
+            ((IMLCharGen)mixer.CgTemp).AddNewItem("Score 2:1", 0.1, 0.1, 1, 1, ref itemId);
+            mixer.AddCG(true);
+            Assert.True(mixer.CgIsActive);
+            ((IMPlugins)mixer.MixerObject).PluginsGetByIndex(0, out object overlay);
+            ((IMLCharGen)overlay).GetItemBaseProps(itemId, out string description, out _);
+            Assert.Equal("Score 2:1", description);
             mixer.Close();
         }
 

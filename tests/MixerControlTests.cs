@@ -188,5 +188,22 @@ namespace MControls.Tests
             mixer.Close();
             Assert.Throws<System.ArgumentException>(() => new MSendersClass().SendersGet(name, out _));
         }
+
+        [Fact]
+        public void TemplateGoesOnAirWithoutATemplateFile()
+        {
+            var mixer = new MyMixerControl2();
+            mixer.SetValues(null, null, TestHelpers.NewPreferences(), "PGM");
+            string id = "";
+            ((IMLCharGen)mixer.CgTemp).AddNewItem("Breaking news", 0.1, 0.8, 1, 1, ref id);
+            mixer.AddCG(true);
+            Assert.True(mixer.CgIsActive);
+            var plugins = (IMPlugins)mixer.MixerObject;
+            plugins.PluginsGetCount(out int count);
+            plugins.PluginsGetByIndex(count - 1, out object overlay);
+            Item((IMLCharGen)overlay, id, out string text);
+            Assert.Equal("Breaking news", text);
+            mixer.Close();
+        }
     }
 }

@@ -204,6 +204,9 @@ namespace MControls.Business
                 if (m_objCharGenTemp == null)
                     return;
 
+                // Without a template path, the template goes on air through a temp file.
+                if (string.IsNullOrEmpty(_cgTempFile))
+                    _cgTempFile = Path.GetTempFileName();
                 ((IMLXMLPersist)m_objCharGenTemp).SaveToXMLFile(_cgTempFile, 1);
                 LoadCGFromFile();
                 CgIsActive = true;
@@ -397,6 +400,10 @@ namespace MControls.Business
         {
             // Init shows black and forgets the background, so it is kept here to restore it.
             object currBGObject = m_currBGObject;
+            // The overlay leaves the old mixer, and the streamer built on it is closed before it.
+            if (m_objCharGen != null)
+                m_objMixer.PluginsRemove(m_objCharGen);
+            _mudpStreamerControlBusiness.Close();
             m_objMixer.ObjectClose();
             m_objMixer = null;
             m_bSyncMode = status;
