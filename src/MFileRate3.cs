@@ -47,7 +47,7 @@ namespace MControls
                 // One slider unit is 0.01x, so Maximum 500 means 5x and 1.0 gives 100.5, stored as
                 // 100. A rate beyond ±5x is out of range: the setter throws and the label keeps
                 // its old text. Keep this in step with the formula in trackBarRate_Scroll.
-                trackBarRate.Value = (int)(fps / 5.0 * trackBarRate.Maximum + 0.5);
+                trackBarRate.Value = (int)Math.Floor(fps / 5.0 * trackBarRate.Maximum + 0.5);
                 labelRate.Text = fps.ToString("0.0%");
             }
             catch (Exception)
@@ -195,10 +195,9 @@ namespace MControls
             }
             else
             {
-                // One step is 1/frameRate; 25 gives 0.04, so 25 calls go from 0 to about 1. The
-                // limit is checked before adding, so one call can pass 1 by less than a step. The
-                // next call sets exactly 1.
-                _speed += 1 / frameRate;
+                // One step is 1/frameRate; 25 gives 0.04, so 25 calls go from 0 to 1. A step
+                // that would pass 1 stops at 1.
+                _speed = Math.Min(_speed + 1 / frameRate, 1);
             }
 
             try
@@ -221,7 +220,7 @@ namespace MControls
             }
             else
             {
-                _speed -= 1 / frameRate;
+                _speed = Math.Max(_speed - 1 / frameRate, -1);
             }
 
             try

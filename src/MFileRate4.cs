@@ -7,7 +7,7 @@ namespace MControls
     {
         /// <summary>
         /// Assigned only through SetControlledObject. While it is null every wrapped call throws
-        /// and is swallowed, but ResetRate lets the exception through.
+        /// and is swallowed.
         /// </summary>
         MPLATFORMLib.IMFile m_pMFile;
         /// <summary>
@@ -52,7 +52,7 @@ namespace MControls
                 // 50.5, stored as 50. A rate beyond ±5x makes the setter throw, so the label is
                 // not updated either.
                 var value = fps / 5.0 * trackBarRate.Maximum + 0.5;
-                trackBarRate.Value = (int)value;
+                trackBarRate.Value = (int)Math.Floor(value);
                 labelRate.Text = fps.ToString("0.0%");
             }
             catch (Exception)
@@ -223,12 +223,18 @@ namespace MControls
 
         public void ResetRate()
         {
-            // There is no try/catch here, so with no file attached the exception reaches the
-            // caller. The step state is kept, so the next step continues from the old state rather
-            // than from 1x.
-            m_pMFile.FileRateSet(1);
-            UpdateRate();
-            buttonFwd1.Focus();
+            try
+            {
+                // The step state restarts too, so the next step continues from 1x.
+                _speedX = 1;
+                _speed = 0.0;
+                m_pMFile.FileRateSet(1);
+                UpdateRate();
+                buttonFwd1.Focus();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         public void SpeedReset()
@@ -305,9 +311,8 @@ namespace MControls
             }
             else
             {
-                // Step is 1/frameRate, e.g. 0.04 at 25. The limit is checked before adding, so the
-                // value can pass 1 by less than a step until the next call.
-                _speed += (1 / frameRate);
+                // Step is 1/frameRate, e.g. 0.04 at 25. A step that would pass 1 stops at 1.
+                _speed = Math.Min(_speed + (1 / frameRate), 1);
             }
 
             try
@@ -330,7 +335,7 @@ namespace MControls
             }
             else
             {
-                _speed -= (1 / frameRate);
+                _speed = Math.Max(_speed - (1 / frameRate), -1);
             }
 
             try

@@ -67,10 +67,17 @@ namespace MControls
 
         public void ResetRate()
         {
-            // There is no try/catch here, and the step state is not reset, so the next step
-            // continues from the old value.
-            m_pMFile.FileRateSet(1);
-            UpdateRate();
+            try
+            {
+                // The step state restarts too, so the next step continues from 1x.
+                _speedX = 1;
+                _speed = 0.0;
+                m_pMFile.FileRateSet(1);
+                UpdateRate();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         public void SpeedReset()
@@ -146,9 +153,8 @@ namespace MControls
             }
             else
             {
-                // Step is 1/frameRate, e.g. 0.04 at 25. The limit is checked before adding, so one
-                // call can pass 1 by under a step.
-                _speed += (1 / frameRate);
+                // Step is 1/frameRate, e.g. 0.04 at 25. A step that would pass 1 stops at 1.
+                _speed = Math.Min(_speed + (1 / frameRate), 1);
             }
 
             try
@@ -171,7 +177,7 @@ namespace MControls
             }
             else
             {
-                _speed -= (1 / frameRate);
+                _speed = Math.Max(_speed - (1 / frameRate), -1);
             }
 
             try

@@ -22,6 +22,8 @@ namespace MControls
 		private System.Windows.Forms.ColumnHeader columnFile;
 		private System.Windows.Forms.ColumnHeader columnLen;
 		private System.Windows.Forms.ColumnHeader columnStart;
+		/// <summary>The bold font of soft starts, made once and shared by every row.</summary>
+		private Font m_fontBold;
 
 		public MiniPlaylistList()
 		{
@@ -187,7 +189,7 @@ namespace MControls
 						}
 						else if (eStartType == MPLATFORMLib.eMStartType.eMStartType_soft)
 						{
-							subItem.Font = new Font(item1.Font, FontStyle.Bold);
+							subItem.Font = m_fontBold ?? (m_fontBold = new Font(item1.Font, FontStyle.Bold));
 							subItem.ForeColor = Color.Black;
 						}
 
@@ -217,7 +219,7 @@ namespace MControls
 						}
 						else if (eStartType == MPLATFORMLib.eMStartType.eMStartType_soft)
 						{
-							subItem.Font = new Font(item1.Font, FontStyle.Bold);
+							subItem.Font = m_fontBold ?? (m_fontBold = new Font(item1.Font, FontStyle.Bold));
 							subItem.ForeColor = Color.Black;
 						}
 
@@ -270,7 +272,8 @@ namespace MControls
 					}
 					catch (Exception e1)
 					{
-						listViewFiles.Items[a].SubItems[6].Text = e1.ToString();
+						// The error is shown in the row's last column.
+						listViewFiles.Items[a].SubItems[listViewFiles.Items[a].SubItems.Count - 1].Text = e1.ToString();
 					}
 				}
 			}
@@ -322,8 +325,9 @@ namespace MControls
 							};
 							dlg.ShowDialog(this);
 						}
-						catch (Exception)
+						catch (Exception ex)
 						{
+							MessageBox.Show(this, ex.Message);
 						}
 					}
 					else if (eFileType == MPLATFORMLib.eMItemType.eMItemType_playlist)
@@ -336,8 +340,9 @@ namespace MControls
 							};
 							dlg.ShowDialog(this);
 						}
-						catch (Exception)
+						catch (Exception ex)
 						{
+							MessageBox.Show(this, ex.Message);
 						}
 					}
 					else if (eFileType == MPLATFORMLib.eMItemType.eMItemType_command)
@@ -350,8 +355,9 @@ namespace MControls
 							};
 							dlg.ShowDialog(this);
 						}
-						catch (Exception)
+						catch (Exception ex)
 						{
+							MessageBox.Show(this, ex.Message);
 						}
 					}
 				}
@@ -379,6 +385,7 @@ namespace MControls
 				{
 					components.Dispose();
 				}
+				m_fontBold?.Dispose();
 			}
 			base.Dispose( disposing );
 		}
