@@ -17,6 +17,8 @@ namespace MControls
 			{
 				components.Dispose();
 			}
+			if (disposing)
+				m_objExtPreview?.ObjectClose();
 			base.Dispose(disposing);
 		}
 

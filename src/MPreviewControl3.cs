@@ -110,7 +110,7 @@ namespace MControls
 					((MPLATFORMLib.IMProps)m_pPreview).PropsGet("deinterlace", out pOut);
 					if (pOut == "true" || pOut == "1")
 					{
-						this.Deinterlace = false;
+						this.Deinterlace = true;
 					}
 
 					string pOut1;
@@ -152,7 +152,7 @@ namespace MControls
 			// Slider position maps linearly onto -60..0 dB. With Maximum 100, Value 50 gives dd
 			// 0.5 and -30 dB, and Value 0 gives -60 dB.
 			double dd = (double)trackBarVolume.Value / trackBarVolume.Maximum;
-			m_pPreview.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - dd));
+			m_pPreview?.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - dd));
 		}
 
 		public bool FullScreen
@@ -311,35 +311,41 @@ namespace MControls
 
 		private void buttonScrsht_Click(object sender, EventArgs e)
 		{
-			SaveFileDialog dlgOpenRes = new SaveFileDialog();
-			dlgOpenRes.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
-
-			if (dlgOpenRes.ShowDialog() == DialogResult.OK)
+			using (SaveFileDialog dlgOpenRes = new SaveFileDialog())
 			{
-				try
-				{
-					MPLATFORMLib.MFrame pFrame;
-					((MPLATFORMLib.IMObject)m_pPreview).ObjectFrameGet(out pFrame, "");
-					((MPLATFORMLib.IMFrame)pFrame).FrameVideoSaveToFile(dlgOpenRes.FileName);
-				}
-				catch
-				{ }
+				dlgOpenRes.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
 
+				if (dlgOpenRes.ShowDialog() == DialogResult.OK)
+				{
+					try
+					{
+						MPLATFORMLib.MFrame pFrame;
+						((MPLATFORMLib.IMObject)m_pPreview).ObjectFrameGet(out pFrame, "");
+						((MPLATFORMLib.IMFrame)pFrame).FrameVideoSaveToFile(dlgOpenRes.FileName);
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show(ex.Message);
+					}
+
+				}
 			}
 		}
 
 		/// <summary>
-		/// An empty name closes the external preview and releases the field.
+		/// An empty name closes the external preview and releases the field; a later name starts
+		/// a new one.
 		/// </summary>
 		public void SetExternalObject(string objectName)
 		{
 			if (string.IsNullOrEmpty(objectName))
 			{
-				m_objExtPreview.ObjectClose();
+				m_objExtPreview?.ObjectClose();
 				m_objExtPreview = null;
 			}
 			else
 			{
+				if (m_objExtPreview == null) m_objExtPreview = new MPLATFORMLib.MPreviewClass();
 				try
 				{
 					// The running source is closed before the named sender is started on the same

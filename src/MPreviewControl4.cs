@@ -82,7 +82,7 @@ namespace MControls
                             ((IMProps)m_pPreview).PropsGet("deinterlace", out string val);
                             if (val == "true" || val == "1")
                             {
-                                Deinterlace = false;
+                                Deinterlace = true;
                             }
                             ((IMProps)m_pPreview).PropsGet("maintain_ar", out string ar);
                             // Detached while the check mark is made to match the object's
@@ -116,7 +116,7 @@ namespace MControls
             // Maximum is 100, so Value 50 gives a volume of 0.5 and a gain value of -30. Value 100
             // gives 0 and Value 0 gives -60. SetPFL and pflButton_Click use the same scale.
             double volume = (double)trackBarVolume.Value / trackBarVolume.Maximum;
-            m_pPreview.PreviewAudioVolumeSet("", -1, -60 * (1 - volume));
+            m_pPreview?.PreviewAudioVolumeSet("", -1, -60 * (1 - volume));
         }
 
         private bool _fullScreen;
@@ -307,18 +307,20 @@ namespace MControls
 
         private void buttonScrsht_Click(object sender, EventArgs e)
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            using (SaveFileDialog saveFileDialog1 = new SaveFileDialog())
             {
-                try
+                saveFileDialog1.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
+                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    ((IMObject)m_pPreview).ObjectFrameGet(out MFrame frame, "");
-                    frame.FrameVideoSaveToFile(saveFileDialog1.FileName);
-                }
-                catch
-                {
-
+                    try
+                    {
+                        ((IMObject)m_pPreview).ObjectFrameGet(out MFrame frame, "");
+                        frame.FrameVideoSaveToFile(saveFileDialog1.FileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
+                    }
                 }
             }
         }
@@ -326,18 +328,19 @@ namespace MControls
 
         /// <summary>
         /// An empty name closes the external source and drops it. Any other name closes the current
-        /// source and starts the sender found under that name. Errors are swallowed and the
-        /// controlled object is left unchanged.
+        /// source, or makes a new one after a drop, and starts the sender found under that name.
+        /// Errors are swallowed and the controlled object is left unchanged.
         /// </summary>
         public void SetExternalObject(string objectName)
         {
             if (string.IsNullOrEmpty(objectName))
             {
-                m_objExtPreview.ObjectClose();
+                m_objExtPreview?.ObjectClose();
                 m_objExtPreview = null;
             }
             else
             {
+                if (m_objExtPreview == null) m_objExtPreview = new MPreviewClass();
                 try
                 {
                     m_objExtPreview.ObjectClose();
@@ -516,7 +519,7 @@ namespace MControls
 
         private void aRToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
         {
-            ((IMProps)m_pPreview).PropsSet("maintain_ar", aRToolStripMenuItem.Checked ? @"letter-box" : "none");
+            ((IMProps)m_pPreview)?.PropsSet("maintain_ar", aRToolStripMenuItem.Checked ? @"letter-box" : "none");
         }
 
         public event EventHandler OnStartClick;
@@ -555,6 +558,8 @@ namespace MControls
             {
                 components.Dispose();
             }
+            if (disposing)
+                m_objExtPreview?.ObjectClose();
             base.Dispose(disposing);
         }
 

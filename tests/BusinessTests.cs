@@ -154,8 +154,18 @@ namespace MControls.Tests
             string overlay = File.ReadAllText(preview.CGObjectFilePath);
             Assert.Contains("GALROVEL Fenrivel Mixer", overlay);
             Assert.Contains("movement::speed-x", overlay);
+            ((IMPlugins)source).PluginsGetCount(out int plugins);
+            Assert.Equal(1, plugins);
             preview.AddCG(false);
             Assert.Equal(string.Empty, preview.CGObjectFilePath);
+            ((IMPlugins)source).PluginsGetCount(out plugins);
+            Assert.Equal(0, plugins);
+
+            // Without a source to take it, the overlay is still released when turned off.
+            var bare = new MPVWControlBusiness();
+            bare.AddCG(true);
+            bare.AddCG(false);
+            Assert.Equal(string.Empty, bare.CGObjectFilePath);
         }
     }
 }

@@ -30,12 +30,14 @@ namespace MControls.Tests
 
         /// <summary>Runs the same job on MPreviewControl3 and MPreviewControl4, which share their surface.</summary>
         private static void PreviewPanelJob(UserControl control, Func<object, string, object> setControlledObject,
-            Action pfl, Action<int> volume, Action<bool> deinterlace, Action<bool> aspect)
+            Action pfl, Action<int> volume, Action<bool> deinterlace, Action<bool> aspect, Action<string> setExternal)
         {
             using (var form = new Form())
             {
                 form.Controls.Add(control);
                 form.Show();
+                // The aspect setting may be made before anything is shown; the first object brings its own.
+                aspect(true);
                 var file = TestHelpers.PlayingFile();
                 Assert.Null(setControlledObject(file, ""));
 
@@ -46,11 +48,18 @@ namespace MControls.Tests
                 aspect(true);
                 Assert.Equal("audio=1 video=0 volume=-15 deinterlace=true ar=letter-box", State(file));
 
-                // A new object takes the PFL state; the previous one is muted and handed back.
+                // A new object takes the PFL state and keeps its own deinterlacing; the previous one is muted and handed back.
                 var next = TestHelpers.PlayingFile();
+                ((IMProps)next).PropsSet("deinterlace", "true");
                 Assert.Same(file, setControlledObject(next, ""));
                 Assert.StartsWith("audio=0 video=0", State(file));
                 Assert.StartsWith("audio=1 video=0", State(next));
+                Assert.Contains("deinterlace=true", State(next));
+
+                // Detached with PFL on, the volume slider still moves.
+                Assert.Same(next, setControlledObject(null, ""));
+                typeof(TrackBar).GetMethod("OnScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(TestHelpers.Find<TrackBar>(control, "trackBarVolume"), new object[] { EventArgs.Empty });
 
                 // An external object is shown by its name through the control's own preview object.
                 var external = (MPreviewClass)control.GetType().GetField("m_objExtPreview").GetValue(control);
@@ -71,6 +80,13 @@ namespace MControls.Tests
                 Assert.True(File.Exists(snapshot));
                 using (var picture = new Bitmap(snapshot))
                     Assert.Equal(new Size(played.nWidth, played.nHeight), picture.Size);
+
+                // Closed by an empty name, even twice, the external preview starts again by name.
+                setExternal("");
+                setExternal("");
+                setControlledObject(null, TestHelpers.Name(file));
+                var restarted = Assert.IsType<MPreviewClass>(control.GetType().GetField("m_pPreview").GetValue(control));
+                Assert.NotSame(external, restarted);
             }
         }
 
@@ -88,14 +104,14 @@ namespace MControls.Tests
         public void PreviewControl3ShowsAndKeepsItsSettings()
         {
             var control = new MPreviewControl3();
-            PreviewPanelJob(control, control.SetControlledObject, control.PFL, v => control.Volum = v, d => control.Deinterlace = d, a => control.AR = a);
+            PreviewPanelJob(control, control.SetControlledObject, control.PFL, v => control.Volum = v, d => control.Deinterlace = d, a => control.AR = a, control.SetExternalObject);
         }
 
         [Fact]
         public void PreviewControl4ShowsAndKeepsItsSettings()
         {
             var control = new MPreviewControl4();
-            PreviewPanelJob(control, control.SetControlledObject, control.PFL, v => control.Volum = v, d => control.Deinterlace = d, a => control.AR = a);
+            PreviewPanelJob(control, control.SetControlledObject, control.PFL, v => control.Volum = v, d => control.Deinterlace = d, a => control.AR = a, control.SetExternalObject);
         }
 
         private static double Rate(IMFile file)

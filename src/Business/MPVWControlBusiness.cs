@@ -19,6 +19,10 @@ namespace MControls.Business
         public delegate void MPVWControlEventHandler1(object arg);
         
         private CoMLCharGenClass m_objCharGen;
+        /// <summary>
+        /// The source the overlay was plugged into; null when there was no plugin host to take it.
+        /// </summary>
+        private MPLATFORMLib.IMPlugins _cgSource;
         private object _currentSource;
         
         public string InputCaption { get; set; }
@@ -87,6 +91,7 @@ namespace MControls.Business
 
         public void Close()
         {
+            AddCG(false);
         }
 
 
@@ -113,25 +118,28 @@ namespace MControls.Business
 
 
         /// <summary>
-        /// Removing goes through the current source, which must be a plugin host; the overlay made
-        /// when enabling is never added to a source here.
+        /// Enabling plugs a new overlay into the current source when it is a plugin host; the
+        /// overlay shown before, if any, is first removed from the source it was plugged into and
+        /// released, as disabling does.
         /// </summary>
         public override void AddCG(bool enable)
         {
             string itemName = "TestStream";
-            if (m_objCharGen != null && enable==false )
+            if (m_objCharGen != null)
             {
-                ((MPLATFORMLib.IMPlugins)_currentSource).PluginsRemove(m_objCharGen);
+                _cgSource?.PluginsRemove(m_objCharGen);
                 if (Marshal.IsComObject(m_objCharGen)) Marshal.ReleaseComObject(m_objCharGen);
                 m_objCharGen = null;
-                return;
+                if (enable == false)
+                    return;
             }
 
 
-            // Enabling twice creates a new generator without releasing the earlier one.
             if (enable)
             {
                 m_objCharGen = new MLCHARGENLib.CoMLCharGenClass();
+                _cgSource = _currentSource as MPLATFORMLib.IMPlugins;
+                _cgSource?.PluginsAdd(m_objCharGen, 0L);
                 string sItemName = "";
                 m_objCharGen.AddNewItem("GALROVEL Fenrivel Mixer", 0.1, 0.1, 1, 1, ref sItemName);
                 m_objCharGen.SetItemProperties(sItemName, "movement::speed-x", "1", "", 0);
