@@ -11,8 +11,8 @@ namespace MControls
     public partial class MyAudioMeter : UserControl
     {
         /// <summary>
-        /// Track count seen at the last FillTracks call. The frame and timer handlers rebuild the
-        /// meters when the live count differs from it.
+        /// Track count seen at the last FillTracks call, or 0 once a frame found no tracks. The frame
+        /// and timer handlers rebuild the meters when the live count differs from it.
         /// </summary>
         private int _nCount = 0;
         /// <summary>
@@ -78,13 +78,14 @@ namespace MControls
 
         /// <summary>
         /// Attaches the audio source and returns the one attached before. Null detaches the source
-        /// and stops polling, but leaves the current meters in place.
+        /// and stops polling and frame callbacks, but leaves the current meters in place.
         /// </summary>
         public object SetControlledObject(object pObject)
         {
             if (pObject == null)
             {
                 timerUpdate.Enabled = false;
+                SetCallback(true);
                 m_pMAudio = null;
                 return null;
             }
@@ -320,6 +321,7 @@ namespace MControls
                         // Set only after the rebuild succeeds, so an exception keeps the previous
                         // index.
                         m_nCurrentTrack = _nSelTrack;
+                        this.Enabled = true;
                         this.Invalidate();
 
                     }
@@ -333,11 +335,11 @@ namespace MControls
 
         /// <summary>
         /// Frame callback that reads per-channel VU levels from the frame's ancillary audio data.
-        /// It does nothing until UpdateControl has selected a track.
+        /// It does nothing while no source is attached.
         /// </summary>
         private void MAudioControl_OnFrame(string bsChannelID, object pMFrame)
         {
-            if (m_pMAudioTrack != null)
+            if (m_pMAudio != null)
             {
                 try
                 {
@@ -345,10 +347,12 @@ namespace MControls
                     m_pMAudio.AudioTracksGetCount(out nTrackCount);
                     if (nTrackCount <= 0)
                     {
-                        // With no tracks, the control is disabled and the track cleared, so later
-                        // frames are ignored until UpdateControl selects a track again.
-                        Enabled = false;
+                        // With no tracks, the control is disabled, the track cleared and the count
+                        // reset, so the next frame with tracks has UpdateControl select a track and
+                        // enable the control again.
+                        if (InvokeRequired) Invoke(new Action(() => Enabled = false)); else Enabled = false;
                         m_pMAudioTrack = null;
+                        _nCount = 0;
                         return;
                     }
 
@@ -392,12 +396,14 @@ namespace MControls
                         arrChannels[n].Invalidate();
                     }
 
-                    // Drops this handler's reference to the frame's COM object now instead of
-                    // waiting for the garbage collector.
-                    if (System.Runtime.InteropServices.Marshal.IsComObject(pMFrame)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pMFrame);
-
                 }
                 catch (System.Exception) { }
+                finally
+                {
+                    // Drops this handler's reference to the frame's COM object now instead of
+                    // waiting for the garbage collector, on every path out of the handler.
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pMFrame)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pMFrame);
+                }
             }
         }
 

@@ -118,5 +118,36 @@ namespace MControls.Tests
                 Assert.All(channels, c => Assert.Equal(-60, c.Level));
             }
         }
+
+        /// <summary>A playing source whose audio tracks can go away and come back, as a live input's do.</summary>
+        private class LosingTracks : IMAudio, IMEvents_Event
+        {
+            public readonly MFileClass File = TestHelpers.PlayingFile();
+            public volatile int Tracks = 1;
+            public void AudioTracksGetCount(out int count) => count = Tracks;
+            public void AudioTrackGetByIndex(int index, out string name, out IMAudioTrack track) => File.AudioTrackGetByIndex(index, out name, out track);
+            public event IMEvents_OnFrameEventHandler OnFrame { add => File.OnFrame += value; remove => File.OnFrame -= value; }
+            public event IMEvents_OnEventEventHandler OnEvent { add { } remove { } }
+        }
+
+        [Fact]
+        public void AudioMeterFollowsTracksThatComeBack()
+        {
+            using (var form = new Form())
+            {
+                var meter = new MyAudioMeter();
+                form.Controls.Add(meter);
+                form.Show();
+                var source = new LosingTracks();
+                meter.SetControlledObject(source);
+                source.Tracks = 0;
+                TestHelpers.Pump(1000);
+
+                foreach (var channel in meter.Controls.OfType<MyAudioChannel>())
+                    channel.Level = 0;
+                source.Tracks = 1;
+                Assert.True(TestHelpers.WaitFor(() => meter.Controls.OfType<MyAudioChannel>().Count(c => c.Visible && c.Level == -90) == 2, 5000));
+            }
+        }
     }
 }
