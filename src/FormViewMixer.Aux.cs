@@ -314,10 +314,19 @@ namespace MControls
         private void _myBusiness_OnReserveStateChanged(
             string arg1, Business.ReserveState arg2)
         {
+            // Reserve state events may arrive off the UI thread, so the handler is posted onto it
+            // before any control is touched. It is not waited for, since the UI thread may be
+            // waiting for the thread that raised the event.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<string, Business.ReserveState>(
+                    _myBusiness_OnReserveStateChanged), arg1, arg2);
+                return;
+            }
             bool bStop = false;
 
             // Any state other than Failed starts the blinking capture view again while a recording
-            // is flagged. Failed stops it.
+            // is flagged, unless it is running already. Failed stops it.
             switch (arg2)
             {
                 case Business.ReserveState.NoInput:
@@ -360,9 +369,9 @@ namespace MControls
                 toolTip.SetToolTip(recordButton, "Start Record");
                 _captureThreadFlag = false;
                 int n = 0; // timeout
-                // This wait runs on the UI thread, so the capture thread cannot get its Invoke
-                // calls served meanwhile, and if it is still alive after the tenth check it is
-                // aborted.
+                // This wait runs on the UI thread. The capture thread only posts its calls to it,
+                // so it ends after its current sleep; if it is still alive after the tenth check it
+                // is aborted.
                 while (_captureThread != null && _captureThread.IsAlive)
                 {
                     n++;
@@ -392,6 +401,9 @@ namespace MControls
                 openButton.BackgroundImage = Properties.Resources.open_m;
                 openButton.Enabled = true;
                 toolTip.SetToolTip(recordButton, "Stop Record");
+                // One capture thread at a time: a running one keeps blinking.
+                if (_captureThreadFlag)
+                    return;
                 _captureThread = new Thread(new ThreadStart(
                     CaptureThreadf));
                 _captureThreadFlag = true;
@@ -529,7 +541,9 @@ namespace MControls
             bool b = true;
             while (_captureThreadFlag)
             {
-                Invoke(new SetStartBtnBackColorDelegate(
+                // Posted, not waited for, because the UI thread may be waiting for this thread
+                // to end (StopCaptureView, the join on close).
+                BeginInvoke(new SetStartBtnBackColorDelegate(
                     SetStartBtnBackColor), b);
                 // Image and timer are refreshed twice a second, and the image alternates each
                 // time, giving one full blink per second.

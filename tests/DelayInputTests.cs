@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using MControls.Business;
 using MControls.Data;
 using MPLATFORMLib;
@@ -188,6 +190,46 @@ namespace MControls.Tests
             Assert.True(TestHelpers.WaitFor(() => failure != null));
             Assert.Equal(ReserveState.Failed, input.CurrentReserveState);
             Assert.False(input.IsLoaded);
+            input.Close(true);
+        }
+
+        private static MDelayDeviceControlBusiness OpenSilenceCheckedDevice(decimal threshold, List<string> failures)
+        {
+            var preferences = TestHelpers.NewPreferences();
+            preferences.ReconnectPlus = true;
+            var input = new MDelayDeviceControlBusiness("group", "Device", new List<MyUrl>(), "tests", preferences);
+            input.Init();
+            input.OnFail += (s, message) => { lock (failures) failures.Add(message); };
+            input.AnalyzeProfiles = new List<AnalyzeProfile> { new AnalyzeProfile("Silence") { SilenceCheck = true, SilenceThreshold = threshold } };
+            input.AnalyzeProfileName = "Silence";
+            input.DoOpen(new DeviceModel { DeviceName = "Stand-in Capture 1", LineName = "HDMI", FormatIndex = 0 });
+            return input;
+        }
+
+        [Fact]
+        public void SilentSoundFailsTheDeviceInputOnce()
+        {
+            var failures = new List<string>();
+            var input = OpenSilenceCheckedDevice(60, failures);
+
+            // Pumped without a pause, as the application's message loop does, so the silence
+            // timer ticks as often as it can.
+            for (var end = DateTime.Now.AddSeconds(3); DateTime.Now < end;)
+                Application.DoEvents();
+            Assert.Equal(new[] { "Audio problem detected... " }, failures);
+            input.Close(true);
+        }
+
+        [Fact]
+        public void DeviceSoundAboveTheThresholdOnEachChannelIsNotSilence()
+        {
+            // The stand-in's two channels are at -90 dB each, above a threshold of -100 dB.
+            var failures = new List<string>();
+            var input = OpenSilenceCheckedDevice(100, failures);
+
+            Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+            TestHelpers.Pump(2000);
+            Assert.Empty(failures);
             input.Close(true);
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using MControls.Business;
 using MControls.Data;
@@ -122,6 +123,31 @@ namespace MControls.Tests
                 Assert.Equal(3, input.DelayValue);
                 Assert.Equal("Camera one", TestHelpers.Find<Label>(tile, "label").Text);
                 Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+                input.Close(true);
+            }
+        }
+
+        [Fact]
+        public void TileShowsAFailureOfAnotherThreadOnTheUiThread()
+        {
+            var model = new MDelayDeviceControlData { GroupName = "group", DeviceInfo = new DeviceModel { DeviceName = "Stand-in Capture 1", LineName = "Composite", FormatIndex = -1 } };
+            var input = new MDelayDeviceControlBusiness(model, "Device", new List<MyUrl>(), "tests", TestHelpers.NewPreferences())
+            {
+                AnalyzeProfiles = new List<AnalyzeProfile>()
+            };
+            using (var form = new Form())
+            {
+                var tile = new MDelayInputControl2();
+                form.Controls.Add(tile);
+                form.Show();
+                var state = TestHelpers.Find<Panel>(tile, "statePanel");
+                int redOn = 0;
+                state.BackColorChanged += (s, e) => { if (state.BackColor == Color.Red) redOn = Thread.CurrentThread.ManagedThreadId; };
+
+                // The restored device is not there, so the open fails on a thread of its own.
+                tile.SetBusiness(input);
+                Assert.True(TestHelpers.WaitFor(() => redOn != 0));
+                Assert.Equal(Thread.CurrentThread.ManagedThreadId, redOn);
                 input.Close(true);
             }
         }

@@ -183,6 +183,8 @@ namespace MControls.Business
         {
             CloseThreads();
             CloseObjects();
+            // No open is taken up any more once closed.
+            _openSyncTimer.Dispose();
             _frameAnalyzer?.ClearQueue();
             InPGM = false;
             InPVW = false;
@@ -575,15 +577,9 @@ namespace MControls.Business
             _watcherCancellationSource = new CancellationTokenSource();
             CancellationToken token = _watcherCancellationSource.Token;
 
-            var exponentialRetry = Policy.
-                Handle<Exception>().
-                WaitAndRetryForever(attempt =>
-                    TimeSpan.FromMilliseconds(1000),
-                    (exception,
-               calculatedWaitDuration) =>
-                    {
-                    }
-                );
+            // A failed check is not retried: its error goes to the catch below, which ends this
+            // watcher and fails over. The loop itself runs the next check.
+            var checkPolicy = Policy.NoOp();
             int checkCount = 1;
             bool internalCancel = false;
             int interval = 1000;
@@ -597,7 +593,7 @@ namespace MControls.Business
                     interval = 1000;
                     try
                     {
-                        exponentialRetry.Execute(ct =>
+                        checkPolicy.Execute(ct =>
                         {
                             double curtime = -1;
                             if (_startTime != DateTime.MinValue)
@@ -693,8 +689,8 @@ namespace MControls.Business
                     }
                     catch (Exception ex)
                     {
-                        // Any error that escapes the retry policy stops this watcher before
-                        // failover, so two watchers never report the same fault.
+                        // Any error of a check stops this watcher before failover, so two
+                        // watchers never report the same fault.
                         internalCancel = true;
                         FailureHandler(ex);
                     }
@@ -741,7 +737,7 @@ namespace MControls.Business
                     m_pMAudioTrack.TrackChannelsGet(out int cur, out int _, out int max);
                     m_pMAudioTrack.TrackModeGet(out eMAudioTrackMode trackMode, out int _, out double _);
                     // A track whose mode is zero or mute gets zero channels, so the loudness loop
-                    // never runs and the sum of 0 stays at or above any non-positive threshold.
+                    // never runs and the track never counts as silent.
                     if ((int)trackMode == 0 || trackMode == eMAudioTrackMode.eMATM_Mute) max = 0;
                     _channelsCount = max;
                     m_nCurrentTrack = _nSelTrack;
@@ -776,26 +772,29 @@ namespace MControls.Business
                 {
                     m_pMAudioTrack.TrackLoudnessGet(out M_AUDIO_TRACK_LOUDNESS _, out M_AUDIO_TRACK_LOUDNESS pLoudnessLevels);
                     m_pMAudioTrack.TrackChannelsGet(out int _, out int _, out int max);
-                    double sum = 0;
+                    double loudest = double.MinValue;
                     for (int i = 0; i < _channelsCount; i++)
                     {
                         // A selected channel beyond the number of valid meter channels counts as
-                        // an audio fault. The loop keeps going, so several calls to FailureHandler
-                        // can start in one tick.
+                        // an audio fault. The timer stops before the one failure of this tick, so
+                        // no later tick or channel starts another; the next open starts it again.
                         if (i >= pLoudnessLevels.nValidChannels)
                         {
+                            _audioTimer.Stop();
                             FailureHandler(new Exception("Audio problem detected... "));
+                            return;
                         }
                         else
                         {
-                            sum += pLoudnessLevels.arrVUMeter[i];
+                            loudest = Math.Max(loudest, pLoudnessLevels.arrVUMeter[i]);
                         }
                     }
-                    // The threshold is stored negated, so a profile value of 60 gives -60. The sum
-                    // covers all channels, so with two channels at -35 each the sum is -70, which
-                    // is below -60 and counts as silence.
-                    if (sum < _silenceThreshold)
+                    // The threshold is stored negated, so a profile value of 60 gives -60. Silence
+                    // is when even the loudest channel is below it: two channels at -35 each are
+                    // not silent. A track with no channels is never silent.
+                    if (_channelsCount > 0 && loudest < _silenceThreshold)
                     {
+                        _audioTimer.Stop();
                         FailureHandler(new Exception("Audio problem detected... "));
                     }
 
