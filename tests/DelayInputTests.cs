@@ -160,6 +160,62 @@ namespace MControls.Tests
         }
 
         [Fact]
+        public void UrlInputWithEachChannelAboveTheThresholdKeepsRunning()
+        {
+            var preferences = TestHelpers.NewPreferences();
+            preferences.ReconnectPlus = true;
+            var input = NewUrlInput(preferences);
+            var failures = new List<string>();
+            input.OnFail += (s, message) => failures.Add(message);
+            // The stand-in's two channels are at -90 dB, each above a threshold of -100.
+            input.AnalyzeProfiles = new List<AnalyzeProfile> { new AnalyzeProfile("Silence") { SilenceCheck = true, SilenceThreshold = 100 } };
+            input.AnalyzeProfileName = "Silence";
+
+            input.DoOpen(Url);
+
+            Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+            TestHelpers.Pump(3000);
+            Assert.Empty(failures);
+            Assert.True(input.IsLoaded);
+            input.Close(true);
+        }
+
+        [Fact]
+        public void UrlInputFailsWhenItsStatusCannotBeRead()
+        {
+            var input = NewUrlInput(TestHelpers.NewPreferences());
+            string failure = null;
+            input.OnFail += (s, message) => failure = message;
+            input.DoOpen(Url);
+            Assert.True(TestHelpers.WaitFor(() => input.IsLoaded));
+
+            input.MainFile.PropsSet("stat", "video_time=n/a time_breaks=0");
+
+            Assert.True(TestHelpers.WaitFor(() => failure != null, 5000));
+            Assert.Equal(ReserveState.Failed, input.CurrentReserveState);
+            Assert.False(input.IsLoaded);
+            input.Close(true);
+        }
+
+        [Fact]
+        public void UrlInputClosedWhileOpeningReportsNothingMore()
+        {
+            var input = NewUrlInput(TestHelpers.NewPreferences());
+            var failures = new List<string>();
+            input.OnFail += (s, message) => failures.Add(message);
+            input.DoOpen(Url);
+            TestHelpers.Pump(1000);
+
+            input.Close(true);
+
+            // The open under way would have ended about 2 s later.
+            TestHelpers.Pump(5000);
+            Assert.Empty(failures);
+            Assert.False(input.IsLoaded);
+            Assert.Null(input.MainFile);
+        }
+
+        [Fact]
         public void DeviceInputOpensTheChosenDeviceAndLine()
         {
             var input = OpenDevice(TestHelpers.NewPreferences(), "Stand-in Capture 1", "SDI 2");

@@ -56,6 +56,7 @@ namespace MControls.Business
             set
             {
                 _delayValue = value;
+                _myModel.DelayTime = _delayValue;
                 try
                 {
                     double dblRate = 0;
@@ -63,7 +64,6 @@ namespace MControls.Business
                     // subtracts the delay from it.
                     _delayFile?.FileInOutGet(out _, out _, out dblRate);
                     _delayFile?.FilePosSet(dblRate - (double)_delayValue, 0);
-                    _myModel.DelayTime = _delayValue;
                 }
                 catch (Exception ex) { }
                 DelayValueChanged?.Invoke(Caption, _delayValue);
@@ -575,7 +575,7 @@ namespace MControls.Business
         {
             CloseThreads();
             CloseObjects();
-           
+            _openSyncTimer.Dispose();
             _frameAnalyzer?.ClearQueue();
             InPGM = false;
             InPVW = false;
@@ -594,7 +594,7 @@ namespace MControls.Business
         public void DoOpen(object obj)
         {
             string url = (string)obj;
-            if ((string)Source == "#fake")
+            if (url == "#fake")
             {
                 Source = string.Empty;
             }
@@ -655,14 +655,12 @@ namespace MControls.Business
         /// </summary>
         private void WatcheSignal()
         {
-            _watcherCancellationSource = new CancellationTokenSource();
             CancellationToken token = _watcherCancellationSource.Token;
 
             // Every check ends in internalCancel or a normal return, and the loop then decides
-            // whether to continue.
-            var circuitBreakerPolicy = Policy.Handle<Exception>().WaitAndRetryForever(attempt => TimeSpan.FromMilliseconds(1000), (exception, calculatedWaitDuration) =>
-            {
-            });
+            // whether to continue. A check is not retried, so an error in it reaches the catch
+            // below and fails the input.
+            var circuitBreakerPolicy = Policy.NoOp();
 
             int checkCount = 1;
             bool internalCancel = false;
@@ -932,6 +930,7 @@ namespace MControls.Business
             // PGM and PVW are allowed and the watcher is started only after both files exist.
             _canPgm = true;
             _canPvw = true;
+            _watcherCancellationSource = new CancellationTokenSource();
             _watcherThread = new Thread(WatcheSignal);
             _watcherThread.Start();
             IsLoaded = true;
@@ -960,11 +959,10 @@ namespace MControls.Business
         /// <summary>
         /// This runs on _loaderThread. TryOpen errors are caught inside, so the outer loop retries
         /// once a second until an open succeeds or the token is cancelled. Each failed attempt
-        /// marks the state Failed.
+        /// marks the state Failed, unless the input was closed meanwhile.
         /// </summary>
         private void LoadUrl(IProgress<LoadProgress> progress)
         {
-            _cancellationSource = new CancellationTokenSource();
             CancellationToken token = _cancellationSource.Token;
             if (progress == null)
                 throw new ArgumentNullException(nameof(progress));
@@ -990,9 +988,19 @@ namespace MControls.Business
                                 TryOpen();
                                 _eventualSuccesses++;
                                 internalCancel = true;
+                                // Close does not wait for an open under way, so an open that
+                                // ends after it is undone here.
+                                if (IsClosed)
+                                {
+                                    CloseThreads();
+                                    CloseObjects();
+                                }
                             }
                             catch (Exception ex)
                             {
+                                // An open that Close cut short is no failure of the input.
+                                if (IsClosed)
+                                    return;
                                 progress.Report(ProgressWithMessage("Request " + _totalRequests + " eventually failed with: " + ex.Message));
                                 _eventualFailures++;
                                 CurrentReserveState = ReserveState.Failed;
@@ -1089,6 +1097,7 @@ namespace MControls.Business
             // done.
             if (!_preferences.ReconnectPlus)
             {
+                _cancellationSource = new CancellationTokenSource();
                 _loaderThread = new Thread(()=>LoadUrl(_progress));
                 _loaderThread.Start();
                 return;
@@ -1113,6 +1122,7 @@ namespace MControls.Business
 
             
             LoadAnalyzer();
+            _cancellationSource = new CancellationTokenSource();
             _loaderThread = new Thread(() => LoadUrl(_progress));
             _loaderThread.Start();
             
@@ -1200,8 +1210,8 @@ namespace MControls.Business
         }
 
         /// <summary>
-        /// Muted and auto-muted tracks count as having zero channels. The silence check then sums
-        /// nothing and stays at 0.
+        /// Muted and auto-muted tracks count as having zero channels. The silence check then reads
+        /// no channel and stays at 0.
         /// </summary>
         private void UpdateList(int _nSelTrack)
         {
@@ -1275,26 +1285,31 @@ namespace MControls.Business
 
                     m_pMAudioTrack.TrackChannelsGet(out int strConfig, out _, out _);
 
-                    double iSum = 0;
+                    // A muted track has no channels, so the level stays at 0.
+                    double iMax = _channelsCount > 0 ? double.MinValue : 0;
                     // A channel index beyond the valid count reported by the meter is treated as
-                    // an audio failure.
+                    // an audio failure. A failure stops the timer and ends the tick, so it starts
+                    // one FailureHandler. A completed reopen starts the timer again.
                     for (int i = 0; i < _channelsCount; i++)
                     {
                         if (i >= strOutput.nValidChannels)
                         {
+                            _audioTimer.Stop();
                             FailureHandler(new Exception("Audio problem detected... "));
+                            return;
                         }
                         else
                         {
-                            iSum += strOutput.arrVUMeter[i];
+                            iMax = Math.Max(iMax, strOutput.arrVUMeter[i]);
                         }
                     }
 
-                    // The VU values of all channels are summed and compared with the negated
-                    // threshold. For example, if two channels sum to -90 and the threshold is -40,
-                    // a failure is raised.
-                    if (iSum < _silenceThreshold)
+                    // The loudest channel is compared with the negated threshold, so the input is
+                    // silent only when every channel is below it. For example, with two channels
+                    // at -50 and -45 and a threshold of -40, a failure is raised.
+                    if (iMax < _silenceThreshold)
                     {
+                        _audioTimer.Stop();
                         FailureHandler(new Exception("Audio problem detected... "));
                     }
                 }
