@@ -1135,12 +1135,12 @@ namespace MControls.Business
             set
             {
                 _delayValue = value;
+                _myModel.DelayTime = _delayValue;
                 try
                 {
                     double end = 0;
                     _delayFile?.FileInOutGet(out _, out _, out end);
                     _delayFile?.FilePosSet(end - (double)_delayValue, 0);
-                    _myModel.DelayTime = _delayValue;
                 }
                 catch (Exception)
                 {

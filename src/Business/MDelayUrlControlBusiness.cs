@@ -1211,7 +1211,7 @@ namespace MControls.Business
 
         /// <summary>
         /// Muted and auto-muted tracks count as having zero channels. The silence check then reads
-        /// no channel and stays at 0.
+        /// no channel and the track never counts as silent.
         /// </summary>
         private void UpdateList(int _nSelTrack)
         {
@@ -1285,8 +1285,7 @@ namespace MControls.Business
 
                     m_pMAudioTrack.TrackChannelsGet(out int strConfig, out _, out _);
 
-                    // A muted track has no channels, so the level stays at 0.
-                    double iMax = _channelsCount > 0 ? double.MinValue : 0;
+                    double iMax = double.MinValue;
                     // A channel index beyond the valid count reported by the meter is treated as
                     // an audio failure. A failure stops the timer and ends the tick, so it starts
                     // one FailureHandler. A completed reopen starts the timer again.
@@ -1306,8 +1305,9 @@ namespace MControls.Business
 
                     // The loudest channel is compared with the negated threshold, so the input is
                     // silent only when every channel is below it. For example, with two channels
-                    // at -50 and -45 and a threshold of -40, a failure is raised.
-                    if (iMax < _silenceThreshold)
+                    // at -50 and -45 and a threshold of -40, a failure is raised. A muted track
+                    // has no channels and is never silent.
+                    if (_channelsCount > 0 && iMax < _silenceThreshold)
                     {
                         _audioTimer.Stop();
                         FailureHandler(new Exception("Audio problem detected... "));
