@@ -67,17 +67,8 @@ namespace MControls
 
         public void ResetRate()
         {
-            try
-            {
-                // The step state restarts too, so the next step continues from 1x.
-                _speedX = 1;
-                _speed = 0.0;
-                m_pMFile.FileRateSet(1);
-                UpdateRate();
-            }
-            catch (Exception)
-            {
-            }
+            // The step state restarts too, so the next step continues from 1x.
+            SpeedReset();
         }
 
         public void SpeedReset()
