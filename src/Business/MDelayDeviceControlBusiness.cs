@@ -165,7 +165,7 @@ namespace MControls.Business
         /// </summary>
         private void CloseObjects()
         {
-            _mFileWriterControlViewModel?.Close();
+            _recorder?.Close();
             _audioTimer.Stop();
             _delayFile?.ObjectClose();
             _delayFile = null;
@@ -454,9 +454,9 @@ namespace MControls.Business
             if (progress == null)
                 throw new ArgumentNullException("progress");
 
-            // Despite the variable name, the wait is a fixed 1 s and retries never stop, so only
-            // the token can end a retried call.
-            var exponentialRetry = Policy.
+            // The wait is a fixed 1 s and retries never stop, so only the token can end a retried
+            // call.
+            var retryPolicy = Policy.
                 Handle<Exception>().
                 WaitAndRetryForever(attempt =>
                     TimeSpan.FromMilliseconds(1000),
@@ -480,7 +480,7 @@ namespace MControls.Business
                     // The body only raises _openSyncFlag for the UI timer to pick up. The loop
                     // ends after the first success, because the device opens on the UI thread, not
                     // here.
-                    exponentialRetry.Execute(ct =>
+                    retryPolicy.Execute(ct =>
                     {
                         // Consumed by _openSyncTimer_Tick on the UI thread within about 100 ms.
                         _openSyncFlag = true;
@@ -572,7 +572,7 @@ namespace MControls.Business
             ).Start();
         }
         DateTime _startTime = DateTime.MinValue;
-        private void WatcheSignal()
+        private void WatchSignal()
         {
             _watcherCancellationSource = new CancellationTokenSource();
             CancellationToken token = _watcherCancellationSource.Token;
@@ -703,7 +703,7 @@ namespace MControls.Business
             }
         }
 
-        #region Framprocessing
+        #region Frame processing
         private bool _checkAudioFrames = false;
         private bool _checkVideoFrames = false;
         private int _silenceThreshold = 0;
@@ -851,7 +851,7 @@ namespace MControls.Business
             {
                 _silenceInterval = (int)_analyzeProfile.SilenceInterval;
                 _silenceRecheckCount = (int)_analyzeProfile.SilenceRecheckCount;
-                _silenceThreshold = (int)(-1 * (int)_analyzeProfile.SilenceThreshold);
+                _silenceThreshold = -1 * (int)_analyzeProfile.SilenceThreshold;
             }
             if (_checkVideoFrames)
             {
@@ -889,12 +889,12 @@ namespace MControls.Business
         /// </summary>
         private void M_objLive_OnFrame(string bsChannelID, object pMFrame)
         {
-            ((IMFrame)(MFrame)pMFrame).FrameClone(out MFrame frame1, eMFrameClone.eMFC_Full, eMFCC.eMFCC_ARGB32);
-            ((IMFrame)frame1).FrameAVPropsGet(out M_AV_PROPS formatprops);
-            ((IMFrame)frame1).FrameVideoGetBytes(out int _, out long ptr);
+            ((IMFrame)pMFrame).FrameClone(out MFrame frameClone, eMFrameClone.eMFC_Full, eMFCC.eMFCC_ARGB32);
+            frameClone.FrameAVPropsGet(out M_AV_PROPS formatprops);
+            frameClone.FrameVideoGetBytes(out int _, out long ptr);
             _frameAnalyzer.ProcessNotify(new FrameInfo(formatprops, ptr));
 
-            if (Marshal.IsComObject(frame1)) Marshal.ReleaseComObject(frame1);
+            if (Marshal.IsComObject(frameClone)) Marshal.ReleaseComObject(frameClone);
             if (Marshal.IsComObject(pMFrame)) Marshal.ReleaseComObject(pMFrame);
         }
         private void _objLive_OnEvent(string bsChannelID, string bsEventName, string bsEventParam, [MarshalAs(UnmanagedType.IUnknown)] object pEventObject)
@@ -975,7 +975,7 @@ namespace MControls.Business
 
                 _canPgm = true;
                 _canPvw = true;
-                _watcherThread = new Thread(WatcheSignal);
+                _watcherThread = new Thread(WatchSignal);
                 _watcherThread.Start();
                 IsLoaded = true;
                 UpdateState();
@@ -1110,17 +1110,17 @@ namespace MControls.Business
         }
         public void Init()
         {
-            _mFileWriterControlViewModel = new MFileWriterControlBusiness(_preferences);
-            _mFileWriterControlViewModel.OnRecording += _mFileWriterControlViewModel_OnRecording;
+            _recorder = new MFileWriterControlBusiness(_preferences);
+            _recorder.OnRecording += _recorder_OnRecording;
             if (_myModel.DelayTime != 0)
                 DelayValue = _myModel.DelayTime;
         }
 
-        private void _mFileWriterControlViewModel_OnRecording(string arg)
+        private void _recorder_OnRecording(string arg)
         {
             OnRecordingChanged?.Invoke(Caption, arg);
         }
-        public IFileWriterControlBusinessInterface Recorder => _mFileWriterControlViewModel;
+        public IFileWriterControlBusinessInterface Recorder => _recorder;
 
         public event DelayControlInterfaceEventHandler DelayValueChanged;
 
@@ -1149,7 +1149,7 @@ namespace MControls.Business
             }
         }
 
-        private MFileWriterControlBusiness _mFileWriterControlViewModel = null;
+        private MFileWriterControlBusiness _recorder = null;
 
         public object SourceObject => _objLive;
 

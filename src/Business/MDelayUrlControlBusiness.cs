@@ -36,7 +36,7 @@ namespace MControls.Business
         private IMAudio m_pMAudio;
         private readonly Preferences _preferences;
         private readonly string _fenrivelName;
-        private MFileWriterControlBusiness _mFileWriterControlViewModel;
+        private MFileWriterControlBusiness _recorder;
         private MFileClass m_objFile;
         private MFileClass _delayFile;
         private Timer _openSyncTimer;
@@ -59,13 +59,13 @@ namespace MControls.Business
                 _myModel.DelayTime = _delayValue;
                 try
                 {
-                    double dblRate = 0;
+                    double duration = 0;
                     // The third out value is the buffer's total length in seconds. The seek below
                     // subtracts the delay from it.
-                    _delayFile?.FileInOutGet(out _, out _, out dblRate);
-                    _delayFile?.FilePosSet(dblRate - (double)_delayValue, 0);
+                    _delayFile?.FileInOutGet(out _, out _, out duration);
+                    _delayFile?.FilePosSet(duration - (double)_delayValue, 0);
                 }
-                catch (Exception ex) { }
+                catch (Exception) { }
                 DelayValueChanged?.Invoke(Caption, _delayValue);
             }
         }
@@ -82,11 +82,11 @@ namespace MControls.Business
                 _delayValue = value;
                 try
                 {
-                    double dblRate = 0;
-                    _delayFile?.FileInOutGet(out _, out _, out dblRate);
-                    _delayFile?.FilePosSet(dblRate - (double)_delayValue, 0);
+                    double duration = 0;
+                    _delayFile?.FileInOutGet(out _, out _, out duration);
+                    _delayFile?.FilePosSet(duration - (double)_delayValue, 0);
                 }
-                catch (Exception ex) { }
+                catch (Exception) { }
             }
         }
 
@@ -407,7 +407,7 @@ namespace MControls.Business
 
         public event SwitchBusinessEventHandler1 OnPvwChanged;
 
-        private void _mFileWriterControlViewModel_OnRecording(string arg)
+        private void _recorder_OnRecording(string arg)
         {
             OnRecordingChanged?.Invoke(Caption, arg);
         }
@@ -560,7 +560,7 @@ namespace MControls.Business
 
         public List<MyUrl> UrlList => _inputList;
 
-        public IFileWriterControlBusinessInterface Recorder => _mFileWriterControlViewModel;
+        public IFileWriterControlBusinessInterface Recorder => _recorder;
 
         public bool HasInput
         {
@@ -636,7 +636,7 @@ namespace MControls.Business
         /// </summary>
         private void CloseObjects()
         {
-            _mFileWriterControlViewModel?.Close();
+            _recorder?.Close();
             _audioTimer.Stop();
             _audioTimerStartFlag = false;
             m_objFile?.ObjectClose();
@@ -653,14 +653,14 @@ namespace MControls.Business
         /// _signalInterval. Count starts at 1000, so the first pass checks at once. With a 5000 ms
         /// interval, later checks come every fifth pass, about every 5 s.
         /// </summary>
-        private void WatcheSignal()
+        private void WatchSignal()
         {
             CancellationToken token = _watcherCancellationSource.Token;
 
             // Every check ends in internalCancel or a normal return, and the loop then decides
             // whether to continue. A check is not retried, so an error in it reaches the catch
             // below and fails the input.
-            var circuitBreakerPolicy = Policy.NoOp();
+            var checkPolicy = Policy.NoOp();
 
             int checkCount = 1;
             bool internalCancel = false;
@@ -672,7 +672,7 @@ namespace MControls.Business
                     count = 1000;
                     try
                     {
-                        circuitBreakerPolicy.Execute((ct) =>
+                        checkPolicy.Execute((ct) =>
                         {
                             eMState state = eMState.eMS_Stopped;
                             m_objFile?.FileStateGet(out state, out _);
@@ -742,7 +742,7 @@ namespace MControls.Business
 
                                     _delayFile.FilePosGet(out double currPos);
                                     _delayFile.FileInOutGet(out double startTime, out double endTime, out double totalSeconds);
-                                    _delayFile.FileStateGet(out eMState dState, out double dblRate);
+                                    _delayFile.FileStateGet(out eMState dState, out _);
                                     
                                     // While the source is stalled, the delayed copy is paused so
                                     // it does not play up to the live edge.
@@ -829,9 +829,9 @@ namespace MControls.Business
         /// </summary>
         private void TryOpen()
         {
-            var t = InPVW;
-            var t1 = InPGM;
-            var t2 = InRecord;
+            var wasInPvw = InPVW;
+            var wasInPgm = InPGM;
+            var wasRecording = InRecord;
             
             OnTryOpen?.Invoke(this);
             if (m_objFile != null) CloseObjects();
@@ -873,14 +873,14 @@ namespace MControls.Business
             // _openSyncFlag.
             if (_checkVideoFrames)
             {
-                _inPvw = t;
-                _inPgm = t1;
-                InRecord = t2;
+                _inPvw = wasInPvw;
+                _inPgm = wasInPgm;
+                InRecord = wasRecording;
                 _openSyncFlag = true;
                 return;
             }
 
-            CompleteOpen(t, t1, t2);
+            CompleteOpen(wasInPvw, wasInPgm, wasRecording);
         }
 
         /// <summary>
@@ -906,7 +906,7 @@ namespace MControls.Business
         /// copy, the watcher, the PVW, PGM and record flags saved before the open, and last the
         /// silence check.
         /// </summary>
-        private void CompleteOpen(bool t, bool t1, bool t2)
+        private void CompleteOpen(bool wasInPvw, bool wasInPgm, bool wasRecording)
         {
             DoPreviewPlay?.Invoke(m_objFile);
 
@@ -931,23 +931,23 @@ namespace MControls.Business
             _canPgm = true;
             _canPvw = true;
             _watcherCancellationSource = new CancellationTokenSource();
-            _watcherThread = new Thread(WatcheSignal);
+            _watcherThread = new Thread(WatchSignal);
             _watcherThread.Start();
             IsLoaded = true;
             UpdateState();
             // The outputs that were active before the reopen are restored. PVW returns to the side
             // it last showed, and PGM always takes the delayed copy.
-            if (t)
+            if (wasInPvw)
             {
                 ActiveSrcPVW = _pvwIsSrc;
                 DoPVW();
             }
-            if (t1)
+            if (wasInPgm)
             {
                 ActiveSrcPVW = false;
                 DoPGM();
             }
-            if (t2)
+            if (wasRecording)
             {
                 Recorder.StartRecording(SourceObject);
             }
@@ -967,7 +967,7 @@ namespace MControls.Business
             if (progress == null)
                 throw new ArgumentNullException(nameof(progress));
 
-            var circuitBreakerPolicy = Policy.Handle<Exception>().WaitAndRetryForever(attempt => TimeSpan.FromMilliseconds(1000), (exception, calculatedWaitDuration) =>
+            var retryPolicy = Policy.Handle<Exception>().WaitAndRetryForever(attempt => TimeSpan.FromMilliseconds(1000), (exception, calculatedWaitDuration) =>
             {
                 progress.Report(ProgressWithMessage("Log, then retry: " + exception.Message));
                 _retries++;
@@ -981,7 +981,7 @@ namespace MControls.Business
                 _totalRequests++;
                 try
                 {
-                    circuitBreakerPolicy.Execute((ct) =>
+                    retryPolicy.Execute((ct) =>
                         {
                             try
                             {
@@ -1281,17 +1281,17 @@ namespace MControls.Business
             {
                 try
                 {
-                    m_pMAudioTrack.TrackLoudnessGet(out M_AUDIO_TRACK_LOUDNESS strInput, out M_AUDIO_TRACK_LOUDNESS strOutput);
+                    m_pMAudioTrack.TrackLoudnessGet(out M_AUDIO_TRACK_LOUDNESS _, out M_AUDIO_TRACK_LOUDNESS loudness);
 
-                    m_pMAudioTrack.TrackChannelsGet(out int strConfig, out _, out _);
+                    m_pMAudioTrack.TrackChannelsGet(out _, out _, out _);
 
-                    double iMax = double.MinValue;
+                    double loudest = double.MinValue;
                     // A channel index beyond the valid count reported by the meter is treated as
                     // an audio failure. A failure stops the timer and ends the tick, so it starts
                     // one FailureHandler. A completed reopen starts the timer again.
                     for (int i = 0; i < _channelsCount; i++)
                     {
-                        if (i >= strOutput.nValidChannels)
+                        if (i >= loudness.nValidChannels)
                         {
                             _audioTimer.Stop();
                             FailureHandler(new Exception("Audio problem detected... "));
@@ -1299,7 +1299,7 @@ namespace MControls.Business
                         }
                         else
                         {
-                            iMax = Math.Max(iMax, strOutput.arrVUMeter[i]);
+                            loudest = Math.Max(loudest, loudness.arrVUMeter[i]);
                         }
                     }
 
@@ -1307,13 +1307,13 @@ namespace MControls.Business
                     // silent only when every channel is below it. For example, with two channels
                     // at -50 and -45 and a threshold of -40, a failure is raised. A muted track
                     // has no channels and is never silent.
-                    if (_channelsCount > 0 && iMax < _silenceThreshold)
+                    if (_channelsCount > 0 && loudest < _silenceThreshold)
                     {
                         _audioTimer.Stop();
                         FailureHandler(new Exception("Audio problem detected... "));
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
@@ -1339,9 +1339,9 @@ namespace MControls.Business
             MFrame pMTempFrame;
             ((IMFrame)pMFrame).FrameClone(out pMTempFrame, eMFrameClone.eMFC_ShareBuffer, eMFCC.eMFCC_ARGB32);
             M_AV_PROPS frameProps;
-            ((IMFrame)pMTempFrame).FrameAVPropsGet(out frameProps);
+            pMTempFrame.FrameAVPropsGet(out frameProps);
             int iSize = 0; long pBuff = 0;
-            ((IMFrame)pMTempFrame).FrameVideoGetBytes(out iSize, out pBuff);
+            pMTempFrame.FrameVideoGetBytes(out iSize, out pBuff);
 
            _frameAnalyzer.ProcessNotify(new FrameInfo(frameProps, pBuff));
 
@@ -1394,8 +1394,8 @@ namespace MControls.Business
         /// </summary>
         public void Init()
         {
-            _mFileWriterControlViewModel = new MFileWriterControlBusiness(_preferences);
-            _mFileWriterControlViewModel.OnRecording += _mFileWriterControlViewModel_OnRecording;
+            _recorder = new MFileWriterControlBusiness(_preferences);
+            _recorder.OnRecording += _recorder_OnRecording;
             if (_myModel.DelayTime != 0) DelayValue = _myModel.DelayTime; 
         }
         public void OpenLiveFile()
