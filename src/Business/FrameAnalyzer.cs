@@ -20,7 +20,7 @@ namespace MControls.Business
 
         private IMAudio m_pMAudio = null;
 
-        private readonly List<string> _list = new List<string>();
+        private readonly List<string> _frames = new List<string>();
         private int _blackCount = 0;
 
         private volatile bool _pauseAnalyze;
@@ -244,17 +244,17 @@ namespace MControls.Business
         /// fires and the list clears.
         /// </summary>
         private void CheckFreeze(string framestr){
-            if(_list.IndexOf(framestr) == -1){
-                _list.Add(framestr);
-                if (_list.Count > 5){
-                    _list.Clear();
+            if(_frames.IndexOf(framestr) == -1){
+                _frames.Add(framestr);
+                if (_frames.Count > 5){
+                    _frames.Clear();
                 }
             } 
             else{
-                _list.Add(framestr);
-                if (_list.Count > _freezeRecheckCount){
+                _frames.Add(framestr);
+                if (_frames.Count > _freezeRecheckCount){
                     if(FreezeNotify != null) FreezeNotify();
-                    _list.Clear();
+                    _frames.Clear();
                 }
             }
         }
