@@ -21,7 +21,7 @@ namespace MControls.Business
 
         public delegate void MMixerControlEventHandler2(MStreamerControlBusiness arg);
         private Panel m_currPanelPreview;
-        private MStreamerControlBusiness _mudpStreamerControlBusiness;
+        private MStreamerControlBusiness _streamer;
         private MPLATFORMLib.MMixerClass m_objMixer;
         private CoMLCharGenClass m_objCharGen;
         private CoMLCharGenClass m_objCharGenTemp;
@@ -63,8 +63,8 @@ namespace MControls.Business
 
         public string EncoderStr
         {
-            get => _mudpStreamerControlBusiness.EncodeStr;
-            set => _mudpStreamerControlBusiness.EncodeStr = value;
+            get => _streamer.EncodeStr;
+            set => _streamer.EncodeStr = value;
             
         }
 
@@ -75,22 +75,22 @@ namespace MControls.Business
         public string StreamUrl
         {
             set {
-                if (string.IsNullOrEmpty(_mudpStreamerControlBusiness.URL))
-                    _mudpStreamerControlBusiness.URL = value;
+                if (string.IsNullOrEmpty(_streamer.URL))
+                    _streamer.URL = value;
             }
-            get => _mudpStreamerControlBusiness.URL;
+            get => _streamer.URL;
         } 
 
         public string StreamVideoBitrate
         {
-            get => _mudpStreamerControlBusiness.VideoBitrate;
-            set => _mudpStreamerControlBusiness.VideoBitrate = value;
+            get => _streamer.VideoBitrate;
+            set => _streamer.VideoBitrate = value;
         }
 
         public string StreamAudioBitrate
         {
-            get => _mudpStreamerControlBusiness.AudioBitrate;
-            set => _mudpStreamerControlBusiness.AudioBitrate = value;
+            get => _streamer.AudioBitrate;
+            set => _streamer.AudioBitrate = value;
         }
 
         public string InputCaption{get;set;}
@@ -186,7 +186,6 @@ namespace MControls.Business
         /// </summary>
         public override void AddCG(bool active)
         {
-            string itemName = "TestStream";
             // Turning off only acts when an overlay exists; turning off with none does nothing and
             // leaves CgIsActive as it was.
             if (m_objCharGen != null && active == false)
@@ -214,7 +213,7 @@ namespace MControls.Business
             }
         }
 
-        string time = "1";
+        string transitionTime = "1";
         string transitionType = "Fade";
         bool m_bSyncMode = true;
         int m_nPrevV = 1;
@@ -224,7 +223,7 @@ namespace MControls.Business
 
         public object MixerObject => m_objMixer;
 
-        public IStreamerControlBusiness StreamerBusiness => _mudpStreamerControlBusiness;
+        public IStreamerControlBusiness StreamerBusiness => _streamer;
 
         /// <summary>
         /// Creates and starts the mixer, builds the streamer on it, notifies listeners, then starts
@@ -243,11 +242,11 @@ namespace MControls.Business
             m_objMixer.ObjectStart(null);
             m_objMixer.FilePlayStart();
 
-            _mudpStreamerControlBusiness = new MStreamerControlBusiness(m_objMixer, _outputUrl, _preferences);
-            _mudpStreamerControlBusiness.Init();
+            _streamer = new MStreamerControlBusiness(m_objMixer, _outputUrl, _preferences);
+            _streamer.Init();
 
             // Listeners receive the streamer only after its Init has run.
-            this.OnSetStreamer?.Invoke(_mudpStreamerControlBusiness);
+            this.OnSetStreamer?.Invoke(_streamer);
 
             SetBlackBG();
             string mObjectName;
@@ -330,7 +329,7 @@ namespace MControls.Business
                 m_objCharGen = null;
             }
             
-            _mudpStreamerControlBusiness.Close();
+            _streamer.Close();
             m_objMixer.ObjectClose();
         }
 
@@ -342,7 +341,7 @@ namespace MControls.Business
                 MPLATFORMLib.MItem mItem;
                 // The transition time is parsed from a string field, "1" by default, into seconds;
                 // any failure is swallowed, so the background may simply stay unchanged.
-                m_objMixer.StreamsBackgroundSet("", "black", " transition=" + transitionType, out mItem, Convert.ToDouble(time));
+                m_objMixer.StreamsBackgroundSet("", "black", " transition=" + transitionType, out mItem, Convert.ToDouble(transitionTime));
                 m_currBGObject = null;
 
                 ReleaseComObj(mItem);
@@ -361,7 +360,7 @@ namespace MControls.Business
             try
             {
                 MPLATFORMLib.MItem mItem;
-                m_objMixer.StreamsBackgroundSet(_selectedSource, "", "transition=" + transitionType + " keep_audio=true", out mItem, Convert.ToDouble(time));
+                m_objMixer.StreamsBackgroundSet(_selectedSource, "", "transition=" + transitionType + " keep_audio=true", out mItem, Convert.ToDouble(transitionTime));
                 m_currBGObject = _selectedSource;
                 ReleaseComObj(mItem);
             }
@@ -403,7 +402,7 @@ namespace MControls.Business
             // The overlay leaves the old mixer, and the streamer built on it is closed before it.
             if (m_objCharGen != null)
                 m_objMixer.PluginsRemove(m_objCharGen);
-            _mudpStreamerControlBusiness.Close();
+            _streamer.Close();
             m_objMixer.ObjectClose();
             m_objMixer = null;
             m_bSyncMode = status;
@@ -425,7 +424,7 @@ namespace MControls.Business
         public void SetOutputURL(string outputUrl)
         {
             _outputUrl = outputUrl;
-            _mudpStreamerControlBusiness?.SetURL(_outputUrl);
+            _streamer?.SetURL(_outputUrl);
 
         }
 

@@ -80,9 +80,9 @@ namespace MControls.Business
         {
             CoMLCharGen mlChar = new CoMLCharGenClass();
             string sItemName = "";
-            ((IMLCharGen)mlChar).AddNewItem("GALROVEL Fenrivel Mixer", 0.1, 0.1, 1, 1, ref sItemName);
-            ((IMLCharGen)mlChar).SetItemProperties(sItemName, "movement::speed-x", "1", "", 0);
-            ((IMLCharGen)mlChar).ShowItem(sItemName, 1, 1000);
+            mlChar.AddNewItem("GALROVEL Fenrivel Mixer", 0.1, 0.1, 1, 1, ref sItemName);
+            mlChar.SetItemProperties(sItemName, "movement::speed-x", "1", "", 0);
+            mlChar.ShowItem(sItemName, 1, 1000);
         }
         
 
@@ -124,7 +124,6 @@ namespace MControls.Business
         /// </summary>
         public override void AddCG(bool enable)
         {
-            string itemName = "TestStream";
             if (m_objCharGen != null)
             {
                 _cgSource?.PluginsRemove(m_objCharGen);
