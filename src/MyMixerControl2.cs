@@ -37,7 +37,7 @@ namespace MControls
         #endregion
 
         #region Properties
-        public IStreamerControlBusiness StreamerBusiness => _mudpStreamerControlBusiness;
+        public IStreamerControlBusiness StreamerBusiness => _streamer;
         public CoMLCharGen CgTemp => m_objCharGenTemp;
         public string InputCaption { get; set; }
         public List<string> VideoFormatList { get; set; }
@@ -46,41 +46,41 @@ namespace MControls
         public string EncoderStr
         {
             // Before Init these getters return "" or "0" and the setters do nothing.
-            get => _mudpStreamerControlBusiness != null ? _mudpStreamerControlBusiness.EncodeStr : "";
+            get => _streamer != null ? _streamer.EncodeStr : "";
             set
             {
-                if (_mudpStreamerControlBusiness != null)
-                    _mudpStreamerControlBusiness.EncodeStr = value;
+                if (_streamer != null)
+                    _streamer.EncodeStr = value;
             }
         }
         public string StreamUrl
         {
-            get => _mudpStreamerControlBusiness != null ? _mudpStreamerControlBusiness.URL : "";
+            get => _streamer != null ? _streamer.URL : "";
             set
             {
                 // The first non-empty URL stays; later values are ignored while URL is set.
-                if (_mudpStreamerControlBusiness != null && string.IsNullOrEmpty(_mudpStreamerControlBusiness.URL))
-                    _mudpStreamerControlBusiness.URL = value;
+                if (_streamer != null && string.IsNullOrEmpty(_streamer.URL))
+                    _streamer.URL = value;
             }
         }
 
         public string StreamVideoBitrate
         {
-            get => _mudpStreamerControlBusiness != null ? _mudpStreamerControlBusiness.VideoBitrate : "0";
+            get => _streamer != null ? _streamer.VideoBitrate : "0";
             set
             {
-                if (_mudpStreamerControlBusiness != null)
-                    _mudpStreamerControlBusiness.VideoBitrate = value;
+                if (_streamer != null)
+                    _streamer.VideoBitrate = value;
             }
         }
 
         public string StreamAudioBitrate
         {
-            get => _mudpStreamerControlBusiness != null ? _mudpStreamerControlBusiness.AudioBitrate : "0";
+            get => _streamer != null ? _streamer.AudioBitrate : "0";
             set
             {
-                if(_mudpStreamerControlBusiness != null)
-                    _mudpStreamerControlBusiness.AudioBitrate = value;
+                if(_streamer != null)
+                    _streamer.AudioBitrate = value;
             }
         }
         public bool FullScreen 
@@ -102,7 +102,7 @@ namespace MControls
         private System.Windows.Forms.Panel m_currPanelPreview;
         private object m_currBGObject;
         private Preferences _preferences;
-        private MStreamerControlBusiness _mudpStreamerControlBusiness;
+        private MStreamerControlBusiness _streamer;
 
         #region ctor
         public MyMixerControl2()
@@ -134,8 +134,7 @@ namespace MControls
                 for (int i = 0; i < pnCount; i++)
                 {
                     M_VID_PROPS pVidProps;
-                    string b;
-                    m_objMixer.FormatVideoGetByIndex(eMFormatType.eMFT_System, i, out pVidProps, out b);
+                    m_objMixer.FormatVideoGetByIndex(eMFormatType.eMFT_System, i, out pVidProps, out _);
                     // Custom system formats are hidden because SetVF builds its own from stock
                     // ones. The 720p 25 entry is inserted just before its 50p source.
                     if (!pVidProps.eVideoFormat.ToString().ToLower().Contains("custom"))
@@ -195,11 +194,11 @@ namespace MControls
 
                 // The streamer takes _outputUrl as it stands now; a later URL reaches it through
                 // SetOutputURL.
-                _mudpStreamerControlBusiness = new MStreamerControlBusiness(m_objMixer, _outputUrl, _preferences);
-                _mudpStreamerControlBusiness.OnStreamingState += _mudpStreamerControlBusiness_OnStreamingState;
-                _mudpStreamerControlBusiness.Init();
+                _streamer = new MStreamerControlBusiness(m_objMixer, _outputUrl, _preferences);
+                _streamer.OnStreamingState += _streamer_OnStreamingState;
+                _streamer.Init();
 
-                OnSetStreamer?.Invoke(_mudpStreamerControlBusiness);
+                OnSetStreamer?.Invoke(_streamer);
                 // SetVF must run before the safe-margin item is sized, because it sets _width and
                 // _height.
                 SetVF();
@@ -212,25 +211,25 @@ namespace MControls
                 m_objMixer.ElementsGetByIndex(0, out _rootElement);
                 CharGen = new CoMLCharGenClass();
                 ((IMPlugins)m_objMixer).PluginsAdd(CharGen, 0);
-                string a = "safe_margin";
+                string safeMarginKey = "safe_margin";
                 // The name passed by ref becomes the item key, which SafeMargin looks up later.
-                CharGen.AddNewItem("<graphics type='rect' outline='3.00' outline-color='White'/>", 0.05, 0.05, 1, 0, ref a);
-                string secondAnItemGuid;
+                CharGen.AddNewItem("<graphics type='rect' outline='3.00' outline-color='White'/>", 0.05, 0.05, 1, 0, ref safeMarginKey);
+                string itemId;
                 // Index 0 is the item just added, because this generator was created empty a
                 // moment earlier.
-                CharGen.GetItem(0, out secondAnItemGuid);
-                string secondAnItemName;
-                CG_ITEM_PROPS anItemBaseProps;
-                CharGen.GetItemBaseProps(secondAnItemGuid, out secondAnItemName, out anItemBaseProps);
-                // The frame sits 5% in from each edge. For 1920x1080, aX=192 and aY=108, so the
-                // position is (96,54) and the size is 1728x972.
-                var aX = _width/10;
-                var aY = _height / 10;
-                    anItemBaseProps.ptPos.x = aX/2;
-                anItemBaseProps.ptPos.y = aY / 2;
-                anItemBaseProps.szItem.cx = _width - aX;
-                anItemBaseProps.szItem.cy = _height - aY;
-                CharGen.SetItemBaseProps(secondAnItemGuid, ref anItemBaseProps, 0);
+                CharGen.GetItem(0, out itemId);
+                string itemName;
+                CG_ITEM_PROPS itemProps;
+                CharGen.GetItemBaseProps(itemId, out itemName, out itemProps);
+                // The frame sits 5% in from each edge. For 1920x1080, marginX=192 and marginY=108,
+                // so the position is (96,54) and the size is 1728x972.
+                var marginX = _width / 10;
+                var marginY = _height / 10;
+                itemProps.ptPos.x = marginX / 2;
+                itemProps.ptPos.y = marginY / 2;
+                itemProps.szItem.cx = _width - marginX;
+                itemProps.szItem.cy = _height - marginY;
+                CharGen.SetItemBaseProps(itemId, ref itemProps, 0);
             }
             catch (Exception)
             {
@@ -246,9 +245,9 @@ namespace MControls
             try
             {
                 var key = "safe_margin";
-                CharGen.GetItemBaseProps(key, out var itemName, out var anItemBaseProps);
-                anItemBaseProps.bShowItem = show ? 1 : 0;
-                CharGen.SetItemBaseProps(key, ref anItemBaseProps, 0);
+                CharGen.GetItemBaseProps(key, out var itemName, out var itemProps);
+                itemProps.bShowItem = show ? 1 : 0;
+                CharGen.SetItemBaseProps(key, ref itemProps, 0);
             }
             catch (Exception)
             {
@@ -308,7 +307,7 @@ namespace MControls
             }
         }
 
-        private void _mudpStreamerControlBusiness_OnStreamingState(bool arg)
+        private void _streamer_OnStreamingState(bool arg)
         {
         }
 
@@ -316,12 +315,12 @@ namespace MControls
         {
             try
             {
-                MPLATFORMLib.MItem a;
-                m_objMixer.StreamsBackgroundSet("", "black", " transition=Fade", out a, 0);
+                MPLATFORMLib.MItem bgItem;
+                m_objMixer.StreamsBackgroundSet("", "black", " transition=Fade", out bgItem, 0);
                 // Null marks that no source object is behind the black background.
                 m_currBGObject = null;
                 _bgMpLink = null;
-                ReleaseComObj(a);
+                ReleaseComObj(bgItem);
             }
             catch (Exception)
             {
@@ -528,15 +527,15 @@ namespace MControls
         {
             IMFormat app = (IMFormat)m_objMixer;
             M_VID_PROPS stVideoProps;
-            double var;
+            double oldHeight;
             int vnState;
             String vsVideoname;
             app.FormatVideoGet(eMFormatType.eMFT_System, out stVideoProps, out vnState, out vsVideoname);
-            var = (double)stVideoProps.nHeight;
+            oldHeight = stVideoProps.nHeight;
             stVideoProps.eVideoFormat = eMVideoFormat.eMVF_Custom;
 
             stVideoProps.nHeight = stVideoProps.nWidth;
-            stVideoProps.nWidth = (int)((double)stVideoProps.nWidth * (((double)stVideoProps.nHeight) / var));
+            stVideoProps.nWidth = (int)(stVideoProps.nWidth * (stVideoProps.nHeight / oldHeight));
             app.FormatVideoSet(eMFormatType.eMFT_System, ref stVideoProps);
         }
         private void ReleaseComObj(object obj)
@@ -562,7 +561,7 @@ namespace MControls
         public void SetOutputURL(string outputUrl)
         {
             _outputUrl = outputUrl;
-            _mudpStreamerControlBusiness?.SetURL(_outputUrl);
+            _streamer?.SetURL(_outputUrl);
         }
 
         public void SetValues(string outputUrl, string cgTempFile, Preferences preferences, string name)
@@ -641,11 +640,11 @@ namespace MControls
             var mpLink = "mp://" + objName;
             MItem retVal;
             m_objMixer.StreamsAdd("", null, mpLink, " transition= " + transition.ToLower(), out retVal, timeForChange);
-            int c;
-            m_objMixer.StreamsGetCount(out c);
+            int count;
+            m_objMixer.StreamsGetCount(out count);
             string streamName;
             MItem streamObject;
-            m_objMixer.StreamsGetByIndex(c - 1, out streamName, out streamObject);
+            m_objMixer.StreamsGetByIndex(count - 1, out streamName, out streamObject);
             ReleaseComObj(retVal);
             return new MixerStream { StreamName = streamName, StreamObject = streamObject };
         }
@@ -654,28 +653,28 @@ namespace MControls
         #region Element
         public MElement AddLayer(string streamId, string contentType, string baseLayersPosition, LayerModel layerModel, double layerHeight, int audioGain)
         {
-            MElement retVal1, retVal2;
-            m_objMixer.ElementsGetByIndex(0, out retVal2);
+            MElement layer, root;
+            m_objMixer.ElementsGetByIndex(0, out root);
             // Numbers are written with the invariant culture, so decimals use '.' whatever the
             // locale. show=0 adds the layer hidden.
-            var parrameters = "stream_id='" + streamId +
+            var parameters = "stream_id='" + streamId +
                               "' pos=" + baseLayersPosition +
                               " alpha=" + layerModel.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) +
                               " h=" + layerHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + " w=" + layerModel.Width.ToString(System.Globalization.CultureInfo.InvariantCulture) +
                               " x=" + layerModel.Left.ToString(System.Globalization.CultureInfo.InvariantCulture) + " y=" + layerModel.Top.ToString(System.Globalization.CultureInfo.InvariantCulture) +
                               " show=0" +
                               " audio_gain=" + audioGain.ToString();
-            ((IMElements)retVal2).ElementsAdd("", contentType, parrameters, out retVal1, layerModel.TimeForChange);
-            return retVal1;
+            ((IMElements)root).ElementsAdd("", contentType, parameters, out layer, layerModel.TimeForChange);
+            return layer;
         }
 
         public MElement AddRotateLayer(string streamId, int angle)
         {
             MElement rotateEl, root;
             m_objMixer.ElementsGetByIndex(0, out root);
-            var parrameters = "stream_id='" + streamId +"'"+
+            var parameters = "stream_id='" + streamId +"'"+
                               " w=1 h =1  show=1";
-            ((IMElements)root).ElementsAdd("", "video", parrameters, out rotateEl, 0);
+            ((IMElements)root).ElementsAdd("", "video", parameters, out rotateEl, 0);
             return rotateEl;
         }
 
@@ -705,8 +704,7 @@ namespace MControls
                 {
                     RemoveAllStreams();
                     MItem retVal;
-                    var a = Convert.ToDouble(switchTime);
-                    m_objMixer.StreamsBackgroundSet(null, mpLink, "transition=" + transition + (!src.Mute ? " keep_audio=true" : ""), out retVal, a);
+                    m_objMixer.StreamsBackgroundSet(null, mpLink, "transition=" + transition + (!src.Mute ? " keep_audio=true" : ""), out retVal, Convert.ToDouble(switchTime));
                     m_currBGObject = objSource;
                     ReleaseComObj(retVal);
                     _bgMpLink = mpLink;
@@ -749,7 +747,7 @@ namespace MControls
                 ReleaseComObj(m_objCharGen);
                 m_objCharGen = null;
             }
-            _mudpStreamerControlBusiness?.Close();
+            _streamer?.Close();
             m_objMixer?.ObjectClose();
         }
         #region EVENTS
@@ -777,8 +775,7 @@ namespace MControls
         /// </summary>
         private PointF PointToRelative(Point ptPos)
         {
-            PointF ptRelative = new PointF((float)ptPos.X / pgmPanel.Width, (float)ptPos.Y / pgmPanel.Height);
-            return ptRelative;
+            return new PointF((float)ptPos.X / pgmPanel.Width, (float)ptPos.Y / pgmPanel.Height);
         }
 
         /// <summary>
@@ -789,10 +786,10 @@ namespace MControls
         private void trackBarVolume_MouseDown(object sender, MouseEventArgs e)
         {
             // updating value
-            int a = 14;
-            double rate = (double)(e.Location.X - a) / (trackBarVolume.Width - a * 2);
+            int thumbWidth = 14;
+            double rate = (double)(e.Location.X - thumbWidth) / (trackBarVolume.Width - thumbWidth * 2);
             rate = (rate > 0) ? ((rate < 1) ? rate : 1) : 0;
-            trackBarVolume.Value = (int)(trackBarVolume.Minimum + (int)((trackBarVolume.Maximum - trackBarVolume.Minimum) * rate + 0.5));
+            trackBarVolume.Value = trackBarVolume.Minimum + (int)((trackBarVolume.Maximum - trackBarVolume.Minimum) * rate + 0.5);
 
             // calling Change delegate
             trackBarVolume_Scroll(sender, EventArgs.Empty);
@@ -915,9 +912,9 @@ namespace MControls
 
         public void ShowCgEditor(bool isSimple)
         {
-            var cgX = new FormCGEditor(isSimple);
-            cgX.SetSourceObject(_preferences.VideoFormatName, CgTemp);
-            cgX.ShowDialog();
+            var editor = new FormCGEditor(isSimple);
+            editor.SetSourceObject(_preferences.VideoFormatName, CgTemp);
+            editor.ShowDialog();
         }
 
         /// <summary>
