@@ -76,11 +76,11 @@ namespace MControls
 				// returns the preview that was attached before the switch.
 				if (!this.IsExternal && !string.IsNullOrEmpty(externalObjectName))
 				{
-					var ret = m_pPreview;
+					var previousPreview = m_pPreview;
 					SetExternalObject(externalObjectName);
-					return ret;
+					return previousPreview;
 				}
-				var ret2 = m_pPreview;
+				var previous = m_pPreview;
 				try
 				{
 					if (m_pPreview != null)
@@ -92,7 +92,7 @@ namespace MControls
 					m_pPreview = (MPLATFORMLib.IMPreview)pObject;
 					// A null object only detaches the old one. The previous preview is still
 					// returned.
-					if (m_pPreview == null) return ret2;
+					if (m_pPreview == null) return previous;
 					m_pPreview.PreviewWindowSet("", (int)panelPreview.Handle);
 					// Hidden tools leave no PFL button to read, so video is forced on and volume
 					// set to 50, which is -15 dB by the Volum scale.
@@ -113,27 +113,26 @@ namespace MControls
 						this.Deinterlace = true;
 					}
 
-					string pOut1;
-					((MPLATFORMLib.IMProps)m_pPreview).PropsGet("maintain_ar", out pOut1);
+					string ar;
+					((MPLATFORMLib.IMProps)m_pPreview).PropsGet("maintain_ar", out ar);
 
 					// The handler is detached while the menu is synced from the object. Otherwise
 					// reading the state would write "letter-box" or "none" straight back.
 					aRToolStripMenuItem.CheckedChanged -= aRToolStripMenuItem_CheckedChanged;
 					// A null, empty or "none" value counts as letterboxing off.
-					if (pOut1 == null || pOut1 == string.Empty || pOut1 == "none")
+					if (ar == null || ar == string.Empty || ar == "none")
 						aRToolStripMenuItem.Checked = false;
 					else
 						aRToolStripMenuItem.Checked = true;
 					aRToolStripMenuItem.CheckedChanged += aRToolStripMenuItem_CheckedChanged;
 
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string sMessage = ex.Message;
 				}
 				// A failure after detaching still returns the previous object. Only a failure
 				// outside this block returns null.
-				return ret2;
+				return previous;
 			}
 			catch (Exception)
 			{
@@ -149,10 +148,10 @@ namespace MControls
 
 		private void trackBarVolume_Scroll(object sender, EventArgs e)
 		{
-			// Slider position maps linearly onto -60..0 dB. With Maximum 100, Value 50 gives dd
-			// 0.5 and -30 dB, and Value 0 gives -60 dB.
-			double dd = (double)trackBarVolume.Value / trackBarVolume.Maximum;
-			m_pPreview?.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - dd));
+			// Slider position maps linearly onto -60..0 dB. With Maximum 100, Value 50 gives a
+			// volume of 0.5 and -30 dB, and Value 0 gives -60 dB.
+			double volume = (double)trackBarVolume.Value / trackBarVolume.Maximum;
+			m_pPreview?.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - volume));
 		}
 
 		public bool FullScreen
@@ -195,8 +194,8 @@ namespace MControls
 				// -30 dB.
 				if (_volum < 0) _volum = 0;
 				if (_volum > 100) _volum = 100;
-				double trackPos = (double)_volum / 100.0;
-				this.m_pPreview?.PreviewAudioVolumeSet("", -1, -30.0 * (1.0 - trackPos));
+				double volume = (double)_volum / 100.0;
+				this.m_pPreview?.PreviewAudioVolumeSet("", -1, -30.0 * (1.0 - volume));
 			}
 		}
 
@@ -222,8 +221,7 @@ namespace MControls
 		{
 			// Divides by the panel size, so x 256 on a 512-wide panel gives 0.5. A zero width or
 			// height yields infinity or NaN.
-			PointF mouseRelative = new PointF((float)ptPos.X / panelPreview.Width, (float)ptPos.Y / panelPreview.Height);
-			return mouseRelative;
+			return new PointF((float)ptPos.X / panelPreview.Width, (float)ptPos.Y / panelPreview.Height);
 		}
 
 		private void panelPreview_MouseUp(object sender, MouseEventArgs e)
@@ -311,17 +309,17 @@ namespace MControls
 
 		private void buttonScrsht_Click(object sender, EventArgs e)
 		{
-			using (SaveFileDialog dlgOpenRes = new SaveFileDialog())
+			using (SaveFileDialog saveFileDialog = new SaveFileDialog())
 			{
-				dlgOpenRes.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
+				saveFileDialog.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
 
-				if (dlgOpenRes.ShowDialog() == DialogResult.OK)
+				if (saveFileDialog.ShowDialog() == DialogResult.OK)
 				{
 					try
 					{
 						MPLATFORMLib.MFrame pFrame;
 						((MPLATFORMLib.IMObject)m_pPreview).ObjectFrameGet(out pFrame, "");
-						((MPLATFORMLib.IMFrame)pFrame).FrameVideoSaveToFile(dlgOpenRes.FileName);
+						pFrame.FrameVideoSaveToFile(saveFileDialog.FileName);
 					}
 					catch (Exception ex)
 					{
@@ -436,8 +434,8 @@ namespace MControls
 					m_pPreview.PreviewEnable("", 1, videoToolStripMenuItem.Checked ? 1 : 0);
 					trackBarVolume.Enabled = true;
 					// Re-applies the slider level on the -60 dB scale when PFL turns on.
-					double dd = (double)trackBarVolume.Value / trackBarVolume.Maximum;
-					m_pPreview.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - dd));
+					double volume = (double)trackBarVolume.Value / trackBarVolume.Maximum;
+					m_pPreview.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - volume));
 					return true;
 				}
 				catch (Exception)
@@ -484,8 +482,8 @@ namespace MControls
 			else
 			{
 				m_pPreview.PreviewEnable("", 1, videoToolStripMenuItem.Checked ? 1 : 0);
-				double dd = (double)trackBarVolume.Value / trackBarVolume.Maximum;
-				m_pPreview.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - dd));
+				double volume = (double)trackBarVolume.Value / trackBarVolume.Maximum;
+				m_pPreview.PreviewAudioVolumeSet("", -1, -60.0 * (1.0 - volume));
 				// Saves the current colours before painting red so the off path can restore them.
 				_foreColor = pflButton.ForeColor;
 				_backColor = pflButton.BackColor;

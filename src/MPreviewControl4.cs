@@ -53,14 +53,14 @@ namespace MControls
                 {
                     if (!IsExternal && !string.IsNullOrEmpty(externalObjectName))
                     {
-                        IMPreview pExtPreview = m_pPreview;
+                        IMPreview previousPreview = m_pPreview;
                         // SetExternalObject calls back here with an empty name, so this branch
                         // runs once and the external source becomes the controlled object.
                         SetExternalObject(externalObjectName);
-                        return pExtPreview;
+                        return previousPreview;
                     }
 
-                    IMPreview retVal = m_pPreview;
+                    IMPreview previous = m_pPreview;
                     try
                     {
                         if (m_pPreview != null)
@@ -96,11 +96,10 @@ namespace MControls
                             aRToolStripMenuItem.CheckedChanged += aRToolStripMenuItem_CheckedChanged;
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        var y = ex.Message;
                     }
-                    return retVal;
+                    return previous;
                 }
             }
             catch (Exception)
@@ -205,15 +204,14 @@ namespace MControls
         {
             // Gives 0..1 across the panel. For example, (256, 193) on a 512x386 panel is (0.5,
             // 0.5). A zero-width or zero-height panel gives Infinity or NaN, not an exception.
-            PointF ptRelative = new PointF((float)ptPos.X / panelPreview.Width, (float)ptPos.Y / panelPreview.Height);
-            return ptRelative;
+            return new PointF((float)ptPos.X / panelPreview.Width, (float)ptPos.Y / panelPreview.Height);
         }
         private void panelPreview_MouseUp(object sender, MouseEventArgs e)
         {
             if (m_pPreview == null) return;
 
-            if ((OnPreviewMouseUp != null))
-                OnPreviewMouseUp(sender, (EventArgs)new MPreview_EventArgs(PointToRelative(e.Location), e));
+            if (OnPreviewMouseUp != null)
+                OnPreviewMouseUp(sender, new MPreview_EventArgs(PointToRelative(e.Location), e));
 
             ((IMProps)m_pPreview).PropsGet("deinterlace", out string val);
             // Only ever sets the check mark on, never off. Setting it raises CheckedChanged, which
@@ -240,8 +238,8 @@ namespace MControls
                 {
                     toolsMenuStrip.Show(this, e.Location);
                 }
-                else if ((OnPreviewMouseDown != null))
-                    OnPreviewMouseDown(sender, (EventArgs)new MPreview_EventArgs(PointToRelative(e.Location), e));
+                else if (OnPreviewMouseDown != null)
+                    OnPreviewMouseDown(sender, new MPreview_EventArgs(PointToRelative(e.Location), e));
             }
         }
 
@@ -249,8 +247,8 @@ namespace MControls
         {
             if (m_pPreview == null) return;
 
-            if ((OnPreviewMouseMove != null))
-                OnPreviewMouseMove(sender, (EventArgs)new MPreview_EventArgs(PointToRelative(e.Location), e));
+            if (OnPreviewMouseMove != null)
+                OnPreviewMouseMove(sender, new MPreview_EventArgs(PointToRelative(e.Location), e));
         }
 
 
@@ -270,7 +268,7 @@ namespace MControls
         {
             if (m_pPreview == null) return;
 
-            if ((OnPreviewMouseLeave != null))
+            if (OnPreviewMouseLeave != null)
                 OnPreviewMouseLeave(sender, e);
         }
         #endregion
@@ -307,15 +305,15 @@ namespace MControls
 
         private void buttonScrsht_Click(object sender, EventArgs e)
         {
-            using (SaveFileDialog saveFileDialog1 = new SaveFileDialog())
+            using (SaveFileDialog saveFileDialog = new SaveFileDialog())
             {
-                saveFileDialog1.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
-                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                saveFileDialog.Filter = "PNG files (.png)|*.png|JPEG files (.jpg)|*.jpg|TIFF files (.tiff)|*.tiff|All files (.*)|*.*";
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     try
                     {
                         ((IMObject)m_pPreview).ObjectFrameGet(out MFrame frame, "");
-                        frame.FrameVideoSaveToFile(saveFileDialog1.FileName);
+                        frame.FrameVideoSaveToFile(saveFileDialog.FileName);
                     }
                     catch (Exception ex)
                     {
