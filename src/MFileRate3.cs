@@ -37,18 +37,18 @@ namespace MControls
             return oldObject;
         }
 
-        //Pulls Fps
+        //Pulls the rate
         private void UpdateRate()
         {
             try
             {
-                m_pMFile.FileRateGet(out var fps);
+                m_pMFile.FileRateGet(out var rate);
 
                 // One slider unit is 0.01x, so Maximum 500 means 5x and 1.0 gives 100.5, stored as
                 // 100. A rate beyond ±5x is out of range: the setter throws and the label keeps
                 // its old text. Keep this in step with the formula in trackBarRate_Scroll.
-                trackBarRate.Value = (int)Math.Floor(fps / 5.0 * trackBarRate.Maximum + 0.5);
-                labelRate.Text = fps.ToString("0.0%");
+                trackBarRate.Value = (int)Math.Floor(rate / 5.0 * trackBarRate.Maximum + 0.5);
+                labelRate.Text = rate.ToString("0.0%");
             }
             catch (Exception)
             {
@@ -60,9 +60,9 @@ namespace MControls
             try
             {
                 // Inverse of the UpdateRate mapping, e.g. Value 250 gives 2.5, shown as "250.0%".
-                var fps = trackBarRate.Value * 5.0 / trackBarRate.Maximum;
-                m_pMFile.FileRateSet(fps);
-                labelRate.Text = fps.ToString("0.0%");
+                var rate = trackBarRate.Value * 5.0 / trackBarRate.Maximum;
+                m_pMFile.FileRateSet(rate);
+                labelRate.Text = rate.ToString("0.0%");
             }
             catch (Exception)
             {
@@ -73,10 +73,10 @@ namespace MControls
         {
             try
             {
-                var thumnailWidth = 14; //Thumnail width
+                var thumbWidth = 14;
                 // Maps the click position to a slider fraction, leaving 14 px at each end for the
                 // thumb. With width 319, X 14 gives 0 and X 305 gives 1.
-                var value = (double)(e.Location.X - thumnailWidth) / (trackBarRate.Width - thumnailWidth * 2);
+                var value = (double)(e.Location.X - thumbWidth) / (trackBarRate.Width - thumbWidth * 2);
                 value = value > 0.0 ? value < 1.0 ? value : 1.0 : 0.0;
                 trackBarRate.Value = trackBarRate.Minimum + (int)((trackBarRate.Maximum - trackBarRate.Minimum) * value + 0.5);
                 // Setting Value from code does not raise Scroll, so the handler is called to push

@@ -41,19 +41,18 @@ namespace MControls
             return oldObject;
         }
 
-        //Pulls Fps
+        //Pulls the rate
         private void UpdateRate()
         {
             try
             {
-                m_pMFile.FileRateGet(out var fps);
+                m_pMFile.FileRateGet(out var rate);
 
                 // One slider unit is 0.01x, since Maximum 500 means 5x. For example 0.5 gives
                 // 50.5, stored as 50. A rate beyond ±5x makes the setter throw, so the label is
                 // not updated either.
-                var value = fps / 5.0 * trackBarRate.Maximum + 0.5;
-                trackBarRate.Value = (int)Math.Floor(value);
-                labelRate.Text = fps.ToString("0.0%");
+                trackBarRate.Value = (int)Math.Floor(rate / 5.0 * trackBarRate.Maximum + 0.5);
+                labelRate.Text = rate.ToString("0.0%");
             }
             catch (Exception)
             {
@@ -65,9 +64,9 @@ namespace MControls
             try
             {
                 // Inverse of the UpdateRate mapping; keep both tied to Maximum.
-                var fps = trackBarRate.Value * 5.0 / trackBarRate.Maximum;
-                m_pMFile.FileRateSet(fps);
-                labelRate.Text = fps.ToString("0.0%");
+                var rate = trackBarRate.Value * 5.0 / trackBarRate.Maximum;
+                m_pMFile.FileRateSet(rate);
+                labelRate.Text = rate.ToString("0.0%");
             }
             catch (Exception)
             {
@@ -78,13 +77,12 @@ namespace MControls
         {
             try
             {
-                var thumnailWidth = 14; //Thumnail width
+                var thumbWidth = 14;
                 // 14 px at each end are left for the thumb. At width 546, X 14 gives 0, X 532
                 // gives 1 and the midpoint gives slider value 0.
-                var value = (double)(e.Location.X - thumnailWidth) / (trackBarRate.Width - thumnailWidth * 2);
+                var value = (double)(e.Location.X - thumbWidth) / (trackBarRate.Width - thumbWidth * 2);
                 value = value > 0 ? value < 1 ? value : 1 : 0;
-                var sliderValue = trackBarRate.Minimum + (int)((trackBarRate.Maximum - trackBarRate.Minimum) * value + 0.5);
-                trackBarRate.Value = sliderValue;
+                trackBarRate.Value = trackBarRate.Minimum + (int)((trackBarRate.Maximum - trackBarRate.Minimum) * value + 0.5);
                 // Setting Value from code does not raise Scroll, so the handler is called to push
                 // the rate.
                 trackBarRate_Scroll(sender, e);

@@ -36,18 +36,18 @@ namespace MControls
             return oldObject;
         }
 
-        //Pulls Fps
+        //Pulls the rate
         private void UpdateRate()
         {
             try
             {
                 // The rate is read back from the file, so the label shows what the file reports,
                 // not what was requested.
-                m_pMFile.FileRateGet(out var fps);
+                m_pMFile.FileRateGet(out var rate);
                 
                 // With no slider there is no ±5x limit; any reported rate is shown, e.g. 1.0 as
                 // "100.0%".
-                labelRate.Text = fps.ToString("0.0%");
+                labelRate.Text = rate.ToString("0.0%");
             }
             catch (Exception)
             {
