@@ -158,9 +158,9 @@ namespace MControls
 						double dFilePos;
 						((MPLATFORMLib.IMItem)pFile).FileStateGet(out eFileState, out dFilePos);
 
-						ListViewItem item1 = listViewFiles.Items.Add(bsName, nImgIndex);
-						item1.SubItems.Add(MHelpers.PosToString(dClipLength));
-						ListViewItem.ListViewSubItem subItem = item1.SubItems.Add(MHelpers.ToString(tStartTime));
+						ListViewItem item = listViewFiles.Items.Add(bsName, nImgIndex);
+						item.SubItems.Add(MHelpers.PosToString(dClipLength));
+						ListViewItem.ListViewSubItem subItem = item.SubItems.Add(MHelpers.ToString(tStartTime));
 						DateTimePicker newDTPItem = listViewFiles.SubItem_SetDTPicker(subItem);
 						// A start year above the picker's minimum is treated as a real date and
 						// shown in full; otherwise only the time of day is shown.
@@ -174,26 +174,26 @@ namespace MControls
 						}
 						// Without this the sub-item font and colour below are ignored and the row
 						// style is used.
-						item1.UseItemStyleForSubItems = false;
+						item.UseItemStyleForSubItems = false;
 						// Interval starts are greyed, hard starts plain black, soft starts bold;
 						// other start types keep the default style.
 						if (eStartType == MPLATFORMLib.eMStartType.eMStartType_interval)
 						{
-							subItem.Font = item1.Font;
+							subItem.Font = item.Font;
 							subItem.ForeColor = Color.DarkGray;
 						}
 						else if (eStartType == MPLATFORMLib.eMStartType.eMStartType_hard)
 						{
-							subItem.Font = item1.Font;
+							subItem.Font = item.Font;
 							subItem.ForeColor = Color.Black;
 						}
 						else if (eStartType == MPLATFORMLib.eMStartType.eMStartType_soft)
 						{
-							subItem.Font = m_fontBold ?? (m_fontBold = new Font(item1.Font, FontStyle.Bold));
+							subItem.Font = m_fontBold ?? (m_fontBold = new Font(item.Font, FontStyle.Bold));
 							subItem.ForeColor = Color.Black;
 						}
 
-						item1.Tag = pFile;
+						item.Tag = pFile;
 					}
 					else
 					{
@@ -204,28 +204,28 @@ namespace MControls
 
 						// Command rows put the position first, then start time, then source, so
 						// their columns differ from file rows (name, length, start time).
-						var item1 = listViewFiles.Items.Add(MHelpers.PosToString(dPos), nImgIndex);
-						ListViewItem.ListViewSubItem subItem = item1.SubItems.Add(MHelpers.ToString(tStartTime));
-						item1.UseItemStyleForSubItems = false;
+						var item = listViewFiles.Items.Add(MHelpers.PosToString(dPos), nImgIndex);
+						ListViewItem.ListViewSubItem subItem = item.SubItems.Add(MHelpers.ToString(tStartTime));
+						item.UseItemStyleForSubItems = false;
 						if (eStartType == MPLATFORMLib.eMStartType.eMStartType_interval)
 						{
-							subItem.Font = item1.Font;
+							subItem.Font = item.Font;
 							subItem.ForeColor = Color.Gray;
 						}
 						else if (eStartType == MPLATFORMLib.eMStartType.eMStartType_hard)
 						{
-							subItem.Font = item1.Font;
+							subItem.Font = item.Font;
 							subItem.ForeColor = Color.Black;
 						}
 						else if (eStartType == MPLATFORMLib.eMStartType.eMStartType_soft)
 						{
-							subItem.Font = m_fontBold ?? (m_fontBold = new Font(item1.Font, FontStyle.Bold));
+							subItem.Font = m_fontBold ?? (m_fontBold = new Font(item.Font, FontStyle.Bold));
 							subItem.ForeColor = Color.Black;
 						}
 
-						item1.SubItems.Add(bsSrc);
+						item.SubItems.Add(bsSrc);
 
-						item1.Tag = pFile;
+						item.Tag = pFile;
 					}
 					// A width of -2 sizes the first column to fit its content.
 					listViewFiles.Columns[0].Width = -2;
@@ -243,17 +243,13 @@ namespace MControls
 		{
 			try
 			{
-				double dPos1;
-				string bsSrc1;
 				MPLATFORMLib.MItem pTopMostItem;
 				// Negative indices are not list positions here: -1 yields the item held as
 				// top-most and -2 the active one, which drive the two highlight colours below.
-				m_pPlaylist.PlaylistGetByIndex(-1, out dPos1, out bsSrc1, out pTopMostItem);
+				m_pPlaylist.PlaylistGetByIndex(-1, out _, out _, out pTopMostItem);
 
-				double dPos2;
-				string bsSrc2;
 				MPLATFORMLib.MItem pActiveItem;
-				m_pPlaylist.PlaylistGetByIndex(-2, out dPos2, out bsSrc2, out pActiveItem);
+				m_pPlaylist.PlaylistGetByIndex(-2, out _, out _, out pActiveItem);
 
 				for (int a = 0; a < listViewFiles.Items.Count; a++)
 				{
@@ -270,10 +266,10 @@ namespace MControls
 							listViewFiles.SetRowBGColor(a, Color.White);
 
 					}
-					catch (Exception e1)
+					catch (Exception ex)
 					{
 						// The error is shown in the row's last column.
-						listViewFiles.Items[a].SubItems[listViewFiles.Items[a].SubItems.Count - 1].Text = e1.ToString();
+						listViewFiles.Items[a].SubItems[listViewFiles.Items[a].SubItems.Count - 1].Text = ex.ToString();
 					}
 				}
 			}
