@@ -216,7 +216,7 @@ namespace MControls
                 {
                     string bsTrackName;
                     IMAudioTrack iAudioTrack;
-                    m_pMAudio.AudioTrackGetByIndex((int)i, out bsTrackName, out iAudioTrack);
+                    m_pMAudio.AudioTrackGetByIndex(i, out bsTrackName, out iAudioTrack);
                 }
             }
         }
@@ -253,7 +253,7 @@ namespace MControls
                     try
                     {
                         string bsTrackName;
-                        m_pMAudio.AudioTrackGetByIndex((int)_nSelTrack, out bsTrackName, out m_pMAudioTrack);
+                        m_pMAudio.AudioTrackGetByIndex(_nSelTrack, out bsTrackName, out m_pMAudioTrack);
 
                         int _nFirstChannel, _nChannels, _nChannelsInMode;
                         m_pMAudioTrack.TrackChannelsGet(out _nChannelsInMode, out _nFirstChannel, out _nChannels);
@@ -269,15 +269,14 @@ namespace MControls
                         if (eMode == MPLATFORMLib.eMAudioTrackMode.TRACK_SURROUND || eMode == MPLATFORMLib.eMAudioTrackMode.TRACK_DDEX)
                             _nChannels = 0;
 
-                        float i;
                         // Old meters are disposed before the array is replaced, which also removes
                         // them from Controls.
                         if (arrChannels != null)
                         {
-                            for (i = 0; i < arrChannels.Length; i++)
+                            for (int i = 0; i < arrChannels.Length; i++)
                             {
-                                if (arrChannels[(int)i] != null)
-                                    arrChannels[(int)i].Dispose();
+                                if (arrChannels[i] != null)
+                                    arrChannels[i].Dispose();
                             }
                         }
 
@@ -302,7 +301,7 @@ namespace MControls
                             arrChannels[n].Height = this.Height;
                             // Anchored top and bottom so the meters stretch with the control's
                             // height.
-                            arrChannels[n].Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left));
+                            arrChannels[n].Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 
                             int nMute = 0;
                             double dGain = 0.0;
@@ -316,8 +315,7 @@ namespace MControls
 
                         // The width fits the meters plus both indents, e.g. 2 meters of 10 pixels
                         // give 10*2+3+3 = 26. With no meters, only the 6 pixels of indent remain.
-                        float width = _nChannels > 0 ? (int)(arrChannels[0].Bounds.Width * _nChannels + fLeftIndent + fRightIndent) : (int)(fLeftIndent + fRightIndent);
-                        this.Width = (int)width;
+                        this.Width = _nChannels > 0 ? (int)(arrChannels[0].Bounds.Width * _nChannels + fLeftIndent + fRightIndent) : (int)(fLeftIndent + fRightIndent);
                         // Set only after the rebuild succeeds, so an exception keeps the previous
                         // index.
                         m_nCurrentTrack = _nSelTrack;
@@ -432,16 +430,15 @@ namespace MControls
                 {
                     try
                     {
-                        MPLATFORMLib.M_AUDIO_TRACK_LOUDNESS Org, Out;
-                        m_pMAudioTrack.TrackLoudnessGet(out Org, out Out);
-                        int _nFirstChannel, _nChannelsPerMode, _nChannels;
-                        m_pMAudioTrack.TrackChannelsGet(out _nFirstChannel, out _nChannels, out _nChannelsPerMode);
+                        MPLATFORMLib.M_AUDIO_TRACK_LOUDNESS loudnessOrg, loudnessOut;
+                        m_pMAudioTrack.TrackLoudnessGet(out loudnessOrg, out loudnessOut);
+                        m_pMAudioTrack.TrackChannelsGet(out _, out _, out _);
 
                         for (int n = 0; n < arrChannels.Length; n++)
                         {
                             // Meters past the valid channel count are shown at -60 and disabled
                             // instead of reading beyond the valid entries.
-                            if (n >= Out.nValidChannels)
+                            if (n >= loudnessOut.nValidChannels)
                             {
                                 arrChannels[n].Level = -60.0;
                                 arrChannels[n].LevelOrg = -60.0;
@@ -452,8 +449,8 @@ namespace MControls
                             {
                                 // Indexed from 0, without the first-channel offset the frame
                                 // handler applies.
-                                arrChannels[n].Level = Out.arrVUMeter[n];
-                                arrChannels[n].LevelOrg = Org.arrVUMeter[n];
+                                arrChannels[n].Level = loudnessOut.arrVUMeter[n];
+                                arrChannels[n].LevelOrg = loudnessOrg.arrVUMeter[n];
                                 arrChannels[n].Invalidate();
                                 arrChannels[n].Enabled = true;
                             }
