@@ -233,7 +233,7 @@ namespace MControls
         {
             if (_captureThreadFlag)
             {
-                // The flag is cleared first so the loop in CaptureThreadf ends, and the join is
+                // The flag is cleared first so the loop in CaptureThreadLoop ends, and the join is
                 // queued on the UI thread instead of blocking the caller.
                 _captureThreadFlag = false;
                 BeginInvoke(new Action(() =>
@@ -405,7 +405,7 @@ namespace MControls
                 if (_captureThreadFlag)
                     return;
                 _captureThread = new Thread(new ThreadStart(
-                    CaptureThreadf));
+                    CaptureThreadLoop));
                 _captureThreadFlag = true;
                 _captureThread.Start();
             }
@@ -521,34 +521,34 @@ namespace MControls
             }
         }
 
-        delegate void SetStartBtnBackColorDelegate(bool b);
+        delegate void SetStartBtnBackColorDelegate(bool blinkOn);
 
-        void SetStartBtnBackColor(bool b)
+        void SetStartBtnBackColor(bool blinkOn)
         {
             // Returns at once unless the capture loop is running, so calls still queued when it
             // stops neither change the button image nor the timer text.
             if (!_captureThreadFlag) return;
 
-            recordButton.BackgroundImage = b ?
+            recordButton.BackgroundImage = blinkOn ?
                 Properties.Resources.Rec16 :
                 Properties.Resources.Rec_Stop16;
             labelRecordTIme.Text =
                 _myBusiness.Recorder.RecordTimeStr;
         }
 
-        void CaptureThreadf()
+        void CaptureThreadLoop()
         {
-            bool b = true;
+            bool blinkOn = true;
             while (_captureThreadFlag)
             {
                 // Posted, not waited for, because the UI thread may be waiting for this thread
                 // to end (StopCaptureView, the join on close).
                 BeginInvoke(new SetStartBtnBackColorDelegate(
-                    SetStartBtnBackColor), b);
+                    SetStartBtnBackColor), blinkOn);
                 // Image and timer are refreshed twice a second, and the image alternates each
                 // time, giving one full blink per second.
                 Thread.Sleep(500);
-                b = !b;
+                blinkOn = !blinkOn;
                 if (_stopForce > 0)
                 {
                     DateTime endDateTime = DateTime.Now;
