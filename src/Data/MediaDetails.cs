@@ -27,12 +27,12 @@ namespace MControls.Data
             if (original.Height > original.Width)
             {
                 resizedHeight = targetSize;
-                resizedWidth = (int)((float)original.Width * ((float)targetSize / (float)original.Height));
+                resizedWidth = (int)(original.Width * ((float)targetSize / original.Height));
             }
             else
             {
                 resizedWidth = targetSize;
-                resizedHeight = (int)((float)original.Height * ((float)targetSize / (float)original.Width));
+                resizedHeight = (int)(original.Height * ((float)targetSize / original.Width));
             }
             
 
@@ -153,7 +153,7 @@ namespace MControls.Data
             if (framerate <= 0)
                 framerate = 25;
 
-            int frnum = (int)((double)ts.Milliseconds * framerate / 1000.0);
+            int frnum = (int)(ts.Milliseconds * framerate / 1000.0);
             return ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00") + ":" + frnum.ToString("00");
         }
         public static long TS2Rt(TimeSpan ts, double framerate)
@@ -164,7 +164,7 @@ namespace MControls.Data
             if (framerate <= 0)
                 framerate = 25;
 
-            int frnum = (int)((double)ts.Milliseconds * framerate / 1000.0);
+            int frnum = (int)(ts.Milliseconds * framerate / 1000.0);
 
             return String2Rt(ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00") + ":" + frnum.ToString("00"), framerate);
         }
@@ -255,7 +255,7 @@ namespace MControls.Data
             if (framerate <= 0)
                 framerate = 25;
 
-            int frnum = (int)((double)ts.Milliseconds * framerate / 1000.0);
+            int frnum = (int)(ts.Milliseconds * framerate / 1000.0);
 
             return ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00") + ":" + frnum.ToString("00");
         }
@@ -402,7 +402,7 @@ namespace MControls.Data
         {
             TimeSpan ts = TimeSpan.Zero;
 
-            double val = longval / 10000000.0;
+            double val = longval / (double)DS_ONESEC;
 
             if (val >= 0)
                 ts = TimeSpan.FromSeconds(val);
@@ -410,7 +410,7 @@ namespace MControls.Data
             string mediaDuration = "00:00:00:00";
             if (framerate <= 0)
                 framerate = 25;
-            int frnum = (int)((double)ts.Milliseconds * framerate / 1000.0);
+            int frnum = (int)(ts.Milliseconds * framerate / 1000.0);
             if (ts != TimeSpan.Zero)
                 mediaDuration = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00") + ":" + frnum.ToString("00");
 
@@ -418,17 +418,17 @@ namespace MControls.Data
         }
         public static double Long2DBL(long longVal)
         {
-            return longVal / 10000000.0;
+            return longVal / (double)DS_ONESEC;
         }
         public static long DBL2Long(double dblVal)
         {
-            return (long)(dblVal * 10000000.0);
+            return (long)(dblVal * DS_ONESEC);
         }
         public static TimeSpan Long2TimeSpan(long longval)
         {
             TimeSpan timeSpan = TimeSpan.Zero;
 
-            double val = longval / 10000000.0;
+            double val = longval / (double)DS_ONESEC;
 
             if (val >= 0)
                 timeSpan = TimeSpan.FromSeconds(val);
