@@ -7,8 +7,8 @@ namespace MControls.Data
     {
         public decimal DelayValue
         {
-            get => dv;
-            set => dv = value;
+            get => _delayValue;
+            set => _delayValue = value;
         }
 
         public string AnalyzeProfileName { get; set; }
@@ -17,6 +17,6 @@ namespace MControls.Data
 
         public string ReserveItemName { get; set; }
 
-        private decimal dv = 0;
+        private decimal _delayValue = 0;
     }
 }
