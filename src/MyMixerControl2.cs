@@ -169,7 +169,7 @@ namespace MControls
             {
                 m_objMixer = new MMixerClass();
                 if (!string.IsNullOrEmpty(name))
-                    ((IMObject)m_objMixer).ObjectNameSet(name);
+                    m_objMixer.ObjectNameSet(name);
 
                 Deinterlace = false;
 
@@ -178,7 +178,7 @@ namespace MControls
                 m_currPanelPreview = _mMixerPreview;
                 m_objMixer.PreviewEnable("", 0, 1);
                 string pbsValue;
-                ((IMProps)m_objMixer).PropsGet("maintain_ar", out pbsValue);
+                m_objMixer.PropsGet("maintain_ar", out pbsValue);
                 // The handler is detached while Checked is set from the mixer's current value, so
                 // the value read here is not written back. Null, empty or "none" counts as off.
                 this.aRToolStripMenuItem.CheckedChanged -= aRToolStripMenuItem_CheckedChanged;
@@ -205,12 +205,12 @@ namespace MControls
                 LoadCgTempFromFile();
                 SetBlackBG();
                 string objName;
-                ((IMObject)m_objMixer).ObjectNameGet(out objName);
+                m_objMixer.ObjectNameGet(out objName);
                 ExternalObjectNameList.Add(objName);
                 // Element 0 is the root that GetElementIndex walks.
                 m_objMixer.ElementsGetByIndex(0, out _rootElement);
                 CharGen = new CoMLCharGenClass();
-                ((IMPlugins)m_objMixer).PluginsAdd(CharGen, 0);
+                m_objMixer.PluginsAdd(CharGen, 0);
                 string safeMarginKey = "safe_margin";
                 // The name passed by ref becomes the item key, which SafeMargin looks up later.
                 CharGen.AddNewItem("<graphics type='rect' outline='3.00' outline-color='White'/>", 0.05, 0.05, 1, 0, ref safeMarginKey);
@@ -258,7 +258,7 @@ namespace MControls
         {
             set
             {
-                ((IMProps)m_objMixer)?.PropsSet("deinterlace", value ? "true" : "false");
+                m_objMixer?.PropsSet("deinterlace", value ? "true" : "false");
             }
         }
 
@@ -757,7 +757,7 @@ namespace MControls
         {
             if (m_objMixer == null)
                 return;
-            ((IMProps)m_objMixer).PropsSet("full_screen", "false");
+            m_objMixer.PropsSet("full_screen", "false");
             // Any click on the preview leaves full screen before the menu or the event is handled.
             if (FullScreen)
                 FullScreen = false;
@@ -821,7 +821,7 @@ namespace MControls
                 return;
             OnPreviewMouseUp?.Invoke(sender, new MPreview_EventArgs2(PointToRelative(e.Location), e));
             string value;
-            ((IMProps)m_objMixer).PropsGet("deinterlace", out value);
+            m_objMixer.PropsGet("deinterlace", out value);
             if (value == "true" || value == "1")
             {
             }
@@ -979,7 +979,7 @@ namespace MControls
 
         private void aRToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
         {
-            ((IMProps)m_objMixer).PropsSet("maintain_ar", aRToolStripMenuItem.Checked ? "letter-box" : "none");
+            m_objMixer.PropsSet("maintain_ar", aRToolStripMenuItem.Checked ? "letter-box" : "none");
         }
 
         #region designerfields

@@ -369,11 +369,11 @@ namespace MControls.Business
         bool InitDevice()
         {
             _pDevice = _objLive;
-            _pDevice.DeviceGetCount(0, "video", out int pbsDevicesCount);
-            if (pbsDevicesCount == 0)
+            _pDevice.DeviceGetCount(0, "video", out int count);
+            if (count == 0)
                 return false;
             bool isValid = false;
-            for (int i = 0; i < pbsDevicesCount; i++)
+            for (int i = 0; i < count; i++)
             {
                 _pDevice.DeviceGetByIndex(0, "video", i, out string pbsDeviceName, out _);
                 if (pbsDeviceName == _myModel.DeviceInfo.DeviceName)
@@ -403,11 +403,11 @@ namespace MControls.Business
             }
             // The line list is read after the device is chosen, since the lines belong to that
             // device.
-            _pDevice.DeviceGetCount(0, "video::line-in", out pbsDevicesCount);
-            if (pbsDevicesCount == 0)
+            _pDevice.DeviceGetCount(0, "video::line-in", out count);
+            if (count == 0)
                 return false;
             isValid = false;
-            for (int i = 0; i < pbsDevicesCount; i++)
+            for (int i = 0; i < count; i++)
             {
                 _pDevice.DeviceGetByIndex(0, "video::line-in", i, out string pbsDeviceName, out _);
                 if (pbsDeviceName == _myModel.DeviceInfo.LineName)
@@ -771,7 +771,7 @@ namespace MControls.Business
                 try
                 {
                     m_pMAudioTrack.TrackLoudnessGet(out M_AUDIO_TRACK_LOUDNESS _, out M_AUDIO_TRACK_LOUDNESS pLoudnessLevels);
-                    m_pMAudioTrack.TrackChannelsGet(out int _, out int _, out int max);
+                    m_pMAudioTrack.TrackChannelsGet(out int _, out int _, out int _);
                     double loudest = double.MinValue;
                     for (int i = 0; i < _channelsCount; i++)
                     {

@@ -250,7 +250,7 @@ namespace MControls.Business
 
             SetBlackBG();
             string mObjectName;
-            ((IMObject)m_objMixer).ObjectNameGet(out mObjectName);
+            m_objMixer.ObjectNameGet(out mObjectName);
             // Each call adds the mixer name again, so a rebuild through DirectOut leaves the old
             // name in the list as well.
             ExternalObjectNameList.Add(mObjectName);
