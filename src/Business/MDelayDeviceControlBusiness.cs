@@ -963,7 +963,7 @@ namespace MControls.Business
                 _objLive.ObjectNameGet(out string vSrcName);
                 ExternalObjectNameList.Add(vSrcName);
 
-                IMProps liveProps = (IMProps)_objLive;
+                IMProps liveProps = _objLive;
                 DelayBuffer.Enable(liveProps, _fenrivelName, vSrcName, _delayValue);
                 liveProps.PropsGet("object::mdelay.buffer_path", out string dPath);
                 _delayFile.FileNameSet(dPath, "");

@@ -914,11 +914,11 @@ namespace MControls.Business
             m_objFile.ObjectNameGet(out string vSrcName);
             ExternalObjectNameList.Add(vSrcName);
 
-            IMProps pDelayFileProps = (IMProps)m_objFile;
-            DelayBuffer.Enable(pDelayFileProps, _fenrivelName, vSrcName, _delayValue);
+            IMProps fileProps = m_objFile;
+            DelayBuffer.Enable(fileProps, _fenrivelName, vSrcName, _delayValue);
             // The buffer path is read back only after the delay object has had time to start.
             Thread.Sleep(3000);
-            pDelayFileProps.PropsGet("object::mdelay.buffer_path", out String dPath);
+            fileProps.PropsGet("object::mdelay.buffer_path", out String dPath);
             _delayFile.FileNameSet(dPath, "");
             // The delayed copy starts paused. The watcher starts it once enough has been buffered.
             _delayFile.FilePlayPause(0);
